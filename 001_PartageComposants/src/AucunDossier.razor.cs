@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using Partage.Composants.Helpers;
-using PartageResources = Partage.Composants.Strings.PartageResources;
+using PartageResources = Partage.Composants.PartageResources;
 
 namespace Partage.Composants
 {

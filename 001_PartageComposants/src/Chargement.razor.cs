@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using Partage.Composants.Helpers;
-using Partage.Composants.Strings;
 
 
 namespace Partage.Composants

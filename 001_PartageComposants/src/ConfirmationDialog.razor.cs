@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using MudBlazor;
 using Partage.Composants.Helpers;
-using PartageResources = Partage.Composants.Strings.PartageResources;
+using PartageResources = Partage.Composants.PartageResources;
 
 namespace Partage.Composants
 {
@@ -129,7 +129,7 @@ namespace Partage.Composants
 			{
 				MaxWidth = MaxWidth.Small,
 				FullWidth = true,
-				DisableBackdropClick = true
+				BackdropClick = false
 
 			};
 

@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 using Partage.Composants.Helpers;
-using PartageResources = Partage.Composants.Strings.PartageResources;
+using PartageResources = Partage.Composants.PartageResources;
 
 namespace Partage.Composants
 {

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using Partage.Composants.Helpers;
-using Partage.Composants.Strings;
 
 namespace Partage.Composants
 {

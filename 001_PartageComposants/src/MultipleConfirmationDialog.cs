@@ -77,7 +77,7 @@ public partial class MultipleConfirmationDialog : DialogBase
     public static async Task<DialogResult> Show(IDialogService dialogService, string titre, string question, string libelleBouton1, string iconeBouton1, string libelleBouton2, string iconeBouton2)
     {
         // Backdrop clicks are disabled so the user must choose one of the three buttons.
-        var options = new DialogOptions { MaxWidth = MaxWidth.Small, FullWidth = true, DisableBackdropClick = true };
+        var options = new DialogOptions { MaxWidth = MaxWidth.Small, FullWidth = true, BackdropClick = false };
         var parameters = new DialogParameters<MultipleConfirmationDialog>
         {
             { x => x.ContentText, question },

@@ -56,7 +56,7 @@ public partial class OkDialog : DialogBase
     {
         // Backdrop clicks are disabled, so the dialog closes only through the Ok button or what
         // DialogBase adds.
-        var options = new DialogOptions { MaxWidth = MaxWidth.Small, FullWidth = true, DisableBackdropClick = true };
+        var options = new DialogOptions { MaxWidth = MaxWidth.Small, FullWidth = true, BackdropClick = false };
         var parameters = new DialogParameters<OkDialog>
         {
             { x => x.ContentText, question },

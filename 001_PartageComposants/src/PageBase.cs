@@ -567,7 +567,7 @@ namespace Partage.Composants
                 // S'il y a un identifiant de dossier , on ouvre la modal du dossier
                 if (IdentifiantDossier > 0)
                 {
-                    var dossier = Dossiers?.Find(d => d.Identifiant == IdentifiantDossier);
+                    var dossier = Dossiers != null ? Dossiers.Find(d => d.Identifiant == IdentifiantDossier) : default;
                     if (dossier != null)
                     {
                         // The browser address is changed to the module label, lowercased with "ix"

@@ -142,7 +142,7 @@ public abstract partial class Visualisation<TItem> : ComponentBase where TItem :
         {
             if (menuDocEtActionsMobile != null)
             {
-                menuDocEtActionsMobile.CloseMenu();
+                menuDocEtActionsMobile.CloseMenuAsync();
             }
         }
     }

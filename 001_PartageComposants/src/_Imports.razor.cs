@@ -11,7 +11,7 @@ namespace Partage.Composants
     /// Carries an injected ResourcesHelper and no markup, so every component in this namespace
     /// shares the same injection.
     /// </summary>
-    public class _Imports : ComponentBase
+    public partial class _Imports : ComponentBase
     {
         [Inject] private ResourcesHelper ResourcesHelper { get; set; }
     }

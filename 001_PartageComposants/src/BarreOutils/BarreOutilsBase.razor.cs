@@ -126,7 +126,7 @@ public class BarreOutilsBase<TItem> : ComponentBase where TItem : IDossier
             { x => x.IdModule , Page.IdModule},
         };
 
-        var options = new DialogOptions() { MaxWidth = MaxWidth.ExtraExtraLarge, FullWidth = true, DisableBackdropClick = true };
+        var options = new DialogOptions() { MaxWidth = MaxWidth.ExtraExtraLarge, FullWidth = true, BackdropClick = false };
 
         if (Ui.IsSmallerThanMd())
             options.FullScreen = true;

@@ -20,7 +20,7 @@ namespace Partage.Composants.Certificats
             DialogOptions options = new()
             {
                 Position = DialogPosition.Center,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 MaxWidth = MaxWidth.ExtraSmall
             };
             // On mobile the options are fully replaced, so a full-screen dialog no longer disables

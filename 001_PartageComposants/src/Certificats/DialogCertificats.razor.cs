@@ -8,7 +8,6 @@ using Partage.Composants.Helpers;
 using Partage.Composants.Modeles;
 using Partage.Helpers;
 using Partage.Helpers.Services;
-using Partage.Helpers.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +20,6 @@ using Microsoft.JSInterop;
 using System.Net.WebSockets;
 using MudBlazor.Extensions;
 using System.Web;
-using Partage.Composants.LigneDeTemps;
 
 namespace Partage.Composants.Certificats
 {
@@ -168,7 +166,7 @@ namespace Partage.Composants.Certificats
                 if (string.IsNullOrEmpty(cert.MotdePasse))
                 {
                     // Affichage de la boite de dialogue du mot de passe et récupération du mot de passe 
-                    var options = new DialogOptions { Position = DialogPosition.Center, DisableBackdropClick = true };
+                    var options = new DialogOptions { Position = DialogPosition.Center, BackdropClick = false };
                     var dialog = await DialogService.Show<MotdePasseDialog>("Mot de passe", options).Result;
                     if (dialog.Canceled)
                         return;
@@ -252,8 +250,8 @@ namespace Partage.Composants.Certificats
                                 bulle.OpenComponent<MudCheckBox<bool>>(27);
                                 bulle.AddComponentParameter(28, "Disabled", disableValider);
                                 bulle.AddComponentParameter(29, "Label", PartageResources.NePlusAfficher);
-                                bulle.AddComponentParameter(30, "Checked", NePlusAfficher);
-                                bulle.AddComponentParameter(31, "CheckedChanged", EventCallback.Factory.Create<bool>(this, valeur => NePlusAfficher = valeur));
+                                bulle.AddComponentParameter(30, "Value", NePlusAfficher);
+                                bulle.AddComponentParameter(31, "ValueChanged", EventCallback.Factory.Create<bool>(this, valeur => NePlusAfficher = valeur));
                                 bulle.CloseComponent();
                             }));
                             item.CloseComponent();

@@ -51,7 +51,7 @@ public class MudChipDossierEtat : ComponentBase
         builder.AddComponentParameter(2, "Text", EtatLibelleTooltip);
         builder.AddAttribute(3, "ChildContent", (RenderFragment)(contenu =>
         {
-            contenu.OpenComponent<MudChip>(4);
+            contenu.OpenComponent<MudChip<string>>(4);
             contenu.AddComponentParameter(5, "Size", Size.Small);
             contenu.AddComponentParameter(6, "Icon", Icone);
             contenu.AddComponentParameter(7, "Color", Couleur);

@@ -326,7 +326,7 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
             contenu.OpenComponent<MudAutocomplete<ProfilRecherche>>(3);
             contenu.AddComponentParameter(4, "Dense", true);
             contenu.AddComponentParameter(5, "Class", $"{FiltreClass()} autocomplete-filtre pr-2 mt-0");
-            contenu.AddComponentParameter(6, "SearchFunc", new Func<string, Task<IEnumerable<ProfilRecherche>>>(FiltreItems));
+            contenu.AddComponentParameter(6, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<ProfilRecherche>>>((valeur, _) => FiltreItems(valeur)));
             contenu.AddComponentParameter(7, "InputMode", InputMode.none);
             // A null value removes the limit, so every profile is listed.
             contenu.AddComponentParameter(8, "MaxItems", (int?)null);

@@ -1,7 +1,6 @@
 using Module.Core.Modeles;
 using Newtonsoft.Json;
 using Partage.Helpers.Modeles;
-using Syncfusion.Blazor.Grids.Internal;
 using System.Text;
 
 namespace Partage.Composants.Helpers

@@ -22,7 +22,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
     private int nombreDossierPage = 20;
 
     private List<int> nombreElementParPagePropose = new() { 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
-    private MudBlazor.MudListItem selectedItem;
+    private MudBlazor.MudListItem<object> selectedItem;
     private object selectedValue = 0;
     private bool selection;
 
@@ -34,7 +34,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
     public List<TItem> DossiersFiltres = new();
 
-    private MudBlazor.MudListItem[] items;
+    private MudBlazor.MudListItem<object>[] items;
     private string libelleEtat;
 
     [Parameter] public List<ElementTri> ElementsTris { get; set; } = [];
@@ -198,7 +198,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
         // The item reference array is resized to the visible row count so each row can store its
         // reference at its own index.
-        items = new MudBlazor.MudListItem[DossiersAffiches.Count];
+        items = new MudBlazor.MudListItem<object>[DossiersAffiches.Count];
 
         return dossiersTries.Count;
     }
@@ -348,7 +348,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
     [Inject] private BrowserService BrowserService { get; set; }
 
-    [Inject] private IResizeListenerService resizeListener { get; set; }
+    [Inject] private IBrowserViewportService resizeListener { get; set; }
 
     [Inject] private IConfiguration Configuration { get; set; }
 
@@ -522,7 +522,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
             if (MessageClick.HasDelegate)
             {
                 // Enter on a row closes the page size menu before opening the case.
-                menuAfficherNombreDossiers.CloseMenu();
+                menuAfficherNombreDossiers.CloseMenuAsync();
                 await MessageClick.InvokeAsync(dossier);
             }
         }
@@ -532,11 +532,11 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
     {
         if (e.Key == "Escape")
         {
-            menuAfficherNombreDossiers.CloseMenu();
+            menuAfficherNombreDossiers.CloseMenuAsync();
         }
         else if (e.Key == "Enter")
         {
-            menuAfficherNombreDossiers.CloseMenu();
+            menuAfficherNombreDossiers.CloseMenuAsync();
 
             await ChangementNombreElementParPage(valeur);
         }
@@ -546,11 +546,11 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
     {
         if (e.Key == "Escape")
         {
-            menuTrier.CloseMenu();
+            menuTrier.CloseMenuAsync();
         }
         else if (e.Key == "Enter")
         {
-            menuTrier.CloseMenu();
+            menuTrier.CloseMenuAsync();
 
             await DefinirTri(elementTri);
         }

@@ -79,7 +79,7 @@ public class Certificat
 
             // Parses JsonValue dynamically, so a missing Extensions member or invalid JSON throws
             // here rather than returning empty.
-            var element = JsonSerializer.Generic.Utf8.Deserialize<dynamic>(Encoding.UTF8.GetBytes(JsonValue));
+            var element = SpanJson.JsonSerializer.Generic.Utf8.Deserialize<dynamic>(Encoding.UTF8.GetBytes(JsonValue));
 
             // Returns KeyUsages of the first extension that has it; extensions where the dynamic
             // access throws are skipped.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MudBlazor;
-using Flux;
 
 namespace Partage.Composants.Modeles;
 

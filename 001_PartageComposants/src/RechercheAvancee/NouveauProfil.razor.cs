@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Partage.Composants.Helpers;
-using Partage.Composants.RechercheAvancee.Libelles;
 
 namespace Partage.Composants.RechercheAvancee;
 

@@ -9,9 +9,7 @@ using Partage.Composants.Champs;
 using Partage.Composants.Helpers;
 using Partage.Helpers;
 using Partage.Helpers.Modeles;
-using Partage.Helpers.Modeles.Ui;
 using Partage.Helpers.Services;
-using Partage.Helpers.Workers.DataSourceRequests;
 using ProfilRecherche = Partage.Helpers.Modeles.ProfilRecherche;
 using ProfilRechercheClient = Partage.Helpers.Services.ProfilRecherche;
 
@@ -181,7 +179,7 @@ public abstract class RechercheAvanceeBase<TItem> : ComponentBase
         {
             MaxWidth = MaxWidth.Medium,
             FullWidth = true,
-            DisableBackdropClick = true
+            BackdropClick = false
         }).Result;
 
         if (dialog.Canceled)
@@ -327,7 +325,7 @@ public abstract class RechercheAvanceeBase<TItem> : ComponentBase
         {
             MaxWidth = MaxWidth.Medium,
             FullWidth = true,
-            DisableBackdropClick = true
+            BackdropClick = false
         }).Result;
 
         if (dialog.Canceled)
@@ -676,7 +674,7 @@ public abstract class RechercheAvanceeBase<TItem> : ComponentBase
             bouton.AddAttribute(4, "id", id);
             bouton.AddAttribute(5, "aria-label", libelle);
             bouton.AddAttribute(6, "Class", "ml-md-2");
-            bouton.AddAttribute(7, "DisableRipple", true);
+            bouton.AddAttribute(7, "Ripple", false);
             bouton.AddAttribute(8, "Variant", Variant.Outlined);
             bouton.AddAttribute(9, "Color", Color.Primary);
             bouton.AddAttribute(10, "Icon", icone);

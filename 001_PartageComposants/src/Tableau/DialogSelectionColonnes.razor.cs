@@ -50,8 +50,7 @@ namespace Partage.Composants.Tableau
                 contenu.AddComponentParameter(7, "Style", "height: 65vh; overflow-y: auto;");
                 contenu.AddAttribute(8, "ChildContent", (RenderFragment)(item =>
                 {
-                    item.OpenComponent<MudList>(9);
-                    item.AddComponentParameter(10, "Clickable", true);
+                    item.OpenComponent<MudList<string>>(9);
                     item.AddAttribute(11, "ChildContent", (RenderFragment)(liste =>
                     {
                         // Columns with an empty header text are left out of the list and keep
@@ -67,11 +66,11 @@ namespace Partage.Composants.Tableau
                                 ligne.AddComponentParameter(17, "Label", colonne.HeaderText);
                                 ligne.AddComponentParameter(18, "Color", Color.Primary);
                                 ligne.AddAttribute(19, "aria-label", colonne.HeaderText);
-                                ligne.AddComponentParameter(20, "Checked", colonne.Visible);
+                                ligne.AddComponentParameter(20, "Value", colonne.Visible);
                                 // The checkbox writes straight into the GridColumn objects the
                                 // caller passed, so the change is already applied to those objects
                                 // before Validate; Cancel does not undo earlier ticks.
-                                ligne.AddComponentParameter(21, "CheckedChanged", EventCallback.Factory.Create<bool>(this, valeur => colonne.Visible = valeur));
+                                ligne.AddComponentParameter(21, "ValueChanged", EventCallback.Factory.Create<bool>(this, valeur => colonne.Visible = valeur));
                                 ligne.CloseComponent();
                             }));
                             liste.CloseComponent();

@@ -1,7 +1,5 @@
-using Authentification.Base;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Module.Core.Consts;
 using MudBlazor;
 using Partage.Composants.Helpers;
 using Partage.Composants.Modeles;

@@ -28,7 +28,7 @@ namespace Partage.Composants.Tableau
         readonly DialogOptions dialogOptions = new()
         {
             MaxWidth = MaxWidth.ExtraLarge,
-            DisableBackdropClick = true
+            BackdropClick = false
         };
 
         public record Colonne(

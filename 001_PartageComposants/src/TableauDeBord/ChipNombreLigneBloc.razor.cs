@@ -36,7 +36,7 @@ namespace Partage.Composants.TableauDeBord
                 lien.AddComponentParameter(7, "Text", Libelle);
                 lien.AddAttribute(8, "ChildContent", (RenderFragment)(infobulle =>
                 {
-                    infobulle.OpenComponent<MudChip>(9);
+                    infobulle.OpenComponent<MudChip<string>>(9);
                     infobulle.AddComponentParameter(10, "Variant", Variant.Outlined);
                     infobulle.AddComponentParameter(11, "Color", Color.Primary);
                     infobulle.AddComponentParameter(12, "Size", Size.Small);

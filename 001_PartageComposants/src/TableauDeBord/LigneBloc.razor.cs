@@ -39,7 +39,7 @@ namespace Partage.Composants.TableauDeBord
                     ligne.AddComponentParameter(7, "Href", Href);
                     ligne.AddAttribute(8, "ChildContent", (RenderFragment)(lienIcone =>
                     {
-                        lienIcone.OpenComponent<MudChip>(9);
+                        lienIcone.OpenComponent<MudChip<string>>(9);
                         lienIcone.AddComponentParameter(10, "Variant", Variant.Outlined);
                         lienIcone.AddComponentParameter(11, "Size", Size.Small);
                         lienIcone.AddComponentParameter(12, "Class", "icon-chip");

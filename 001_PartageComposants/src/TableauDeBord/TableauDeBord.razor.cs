@@ -1,7 +1,6 @@
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Web;
-using Authentification.Composants.Equipages.Edition;
 using Authentification.Modeles;
 using Authentification.Store;
 using Blazored.LocalStorage;
@@ -20,7 +19,6 @@ using Partage.Composants.Helpers;
 using Partage.Composants.Modeles;
 using Partage.Composants.TableauDeBord.Modeles;
 using Partage.Helpers;
-using SpanJson.Helpers;
 using Syncfusion.Blazor.Grids;
 using Task = System.Threading.Tasks.Task;
 
@@ -33,7 +31,7 @@ public class TableauDeBord : ComponentBase
     [Inject] protected IState<AuthentificationState> AuthentificationState { get; set; } = null!;
     [Inject] protected NavigationManager Navigation { get; set; } = null!;
     [Inject] private ISyncLocalStorageService LocalStorage { get; set; } = null!;
-    [Inject] private IResizeService ResizeService { get; set; } = null!;
+    [Inject] private IBrowserViewportService ResizeService { get; set; } = null!;
     [Inject] private HttpClient HttpClient { get; set; } = null!;
     [Inject] private ResourcesHelper ResourcesHelper { get; set; } = null!;
 
@@ -153,7 +151,7 @@ public class TableauDeBord : ComponentBase
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
-        var size = await ResizeService.GetBrowserWindowSize();
+        var size = await ResizeService.GetCurrentBrowserWindowSizeAsync();
         isMdAndDown = Ui.IsMdAndDown(size);
         await Initialiser();
         await base.OnInitializedAsync();
@@ -265,14 +263,14 @@ public class TableauDeBord : ComponentBase
     {
         if (firstRender)
         {
-            await ResizeService.SubscribeAsync(async size =>
+            await ResizeService.SubscribeAsync(Guid.NewGuid(), async evenement =>
             {
-                isMdAndDown = Ui.IsMdAndDown(size);
+                isMdAndDown = Ui.IsMdAndDown(evenement.BrowserWindowSize);
                 // The callback may run outside the renderer's context, hence InvokeAsync.
                 await InvokeAsync(StateHasChanged);
             }, new ResizeOptions { ReportRate = 50, NotifyOnBreakpointOnly = false });
 
-            var size = await ResizeService.GetBrowserWindowSize();
+            var size = await ResizeService.GetCurrentBrowserWindowSizeAsync();
             isMdAndDown = Ui.IsMdAndDown(size);
         }
 
@@ -390,7 +388,7 @@ public class TableauDeBord : ComponentBase
                                 {
                                     var numero = i;
                                     ligne.OpenComponent<MudDropZone<DropItem>>(53);
-                                    ligne.AddAttribute(54, "ItemIsDisabled", new Func<DropItem, bool>(item => isMdAndDown));
+                                    ligne.AddAttribute(54, "ItemDisabled", new Func<DropItem, bool>(item => isMdAndDown));
                                     ligne.AddAttribute(55, "CanDrop", new Func<DropItem, bool>(item => true));
                                     ligne.AddAttribute(56, "Identifier", DropZoneName(numero));
                                     ligne.AddAttribute(57, "Class", "dashboard-drop-zone rounded mud-background-gray");
@@ -412,7 +410,7 @@ public class TableauDeBord : ComponentBase
                                         // zone.
                                         var numero = nbLine1 + i;
                                         ligne.OpenComponent<MudDropZone<DropItem>>(61);
-                                        ligne.AddAttribute(62, "ItemIsDisabled", new Func<DropItem, bool>(item => isMdAndDown));
+                                        ligne.AddAttribute(62, "ItemDisabled", new Func<DropItem, bool>(item => isMdAndDown));
                                         ligne.AddAttribute(63, "CanDrop", new Func<DropItem, bool>(item => true));
                                         ligne.AddAttribute(64, "Identifier", DropZoneName(numero));
                                         ligne.AddAttribute(65, "Class", "dashboard-drop-zone rounded mud-background-gray");

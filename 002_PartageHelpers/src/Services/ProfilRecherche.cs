@@ -124,7 +124,7 @@ namespace Partage.Helpers.Services
         /// <param name="identifiant">Identifiant du profils</param>
         /// <param name="nom">Nouveau nom du profil</param>
         /// <returns>Vrai si tout est ok, sinon faux et message d'erreur</returns>
-        public async Task<(bool renommerOk, string messageErreur)> Renommer(int identifiant, string nom)
+        public async Task<(bool success, string message)> Renommer(int identifiant, string nom)
         {
             var serialise = JsonConvert.SerializeObject(new { IdentifiantProfil = identifiant, Nom = nom });
             var content = new StringContent(serialise, Encoding.UTF8, "application/json");
@@ -144,7 +144,7 @@ namespace Partage.Helpers.Services
         /// </summary>
         /// <param name="profil">Le profil à sauvegarder</param>
         /// <returns>Vrai si tout est ok, sinon faux et message d'erreur à afficher à l'utilisateur</returns>
-        public async Task<(bool sauvegardeOk, string messageErreur)> SauvegarderProfil(Modeles.ProfilRecherche profil)
+        public async Task<(bool success, string message)> SauvegarderProfil(Modeles.ProfilRecherche profil)
         {
             var profilSauvegarde = new
             {
@@ -181,7 +181,7 @@ namespace Partage.Helpers.Services
         /// </summary>
         /// <param name="profil">Le profil de recherche</param>
         /// <returns>Vrai si succés</returns>
-        public async Task<(bool supprimerOk, string messageErreur)> SupprimerProfil(Modeles.ProfilRecherche profil)
+        public async Task<(bool success, string message)> SupprimerProfil(Modeles.ProfilRecherche profil)
         {
             var post = new StringContent($"idProfil={profil.Identifiant}", Encoding.UTF8, "application/x-www-form-urlencoded");
 
