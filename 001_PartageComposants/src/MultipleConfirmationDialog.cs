@@ -7,6 +7,18 @@ namespace Partage.Composants;
 
 public partial class MultipleConfirmationDialog : DialogBase
 {
+    [Parameter]
+    public string LibelleBouton1 { get; set; }
+
+    [Parameter]
+    public string IconBouton1 { get; set; }
+
+    [Parameter]
+    public string LibelleBouton2 { get; set; }
+
+    [Parameter]
+    public string IconBouton2 { get; set; }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         // The content and action fragments must be assigned before the base render, which is what

@@ -320,6 +320,16 @@ namespace Partage.Composants
                 initialiserListe = true;
         }
 
+        /// <summary>
+        /// Charge les dossiers de la page dans Dossiers, selon la recherche en cours ; le module de la page le fournit
+        /// </summary>
+        public abstract Task ChargerDossiers();
+
+        /// <summary>
+        /// Ouvre le dialog de recherche avancée du module ; le module de la page le fournit
+        /// </summary>
+        public abstract Task<DialogResult> OuvrirDialogRechercheAvanceeModule(string titre, DialogParameters<RechercheAvancee.RechercheAvanceeBase<IRecherche>> parametres, DialogOptions options);
+
         public virtual Task ActualiserDossiers()
         {
             // This flag is never reset here, so once a refresh has run

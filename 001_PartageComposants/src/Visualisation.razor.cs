@@ -76,6 +76,19 @@ public abstract partial class Visualisation<TItem> : ComponentBase where TItem :
     }
 
 
+    /// <summary>
+    /// Se fait connaître du dialog qui l'affiche, qui attend cette page pour charger le dossier
+    /// </summary>
+    protected override void OnInitialized()
+    {
+        if (DialogVisualisation != null)
+        {
+            DialogVisualisation.PageVisualisation = this;
+        }
+
+        base.OnInitialized();
+    }
+
     protected abstract Task OnChargerDossier();
 
     protected virtual async Task ActualiserPageDossiers()

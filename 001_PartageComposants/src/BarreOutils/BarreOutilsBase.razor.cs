@@ -101,7 +101,7 @@ public class BarreOutilsBase<TItem> : ComponentBase where TItem : IDossier
 
         await Page.ListeBase.ListeDossiers.Liste.Rechercher(value);
 
-        Page.ListeBase.Actualiser(actualiser: false, styleSheetOnVeutAfficher: false);
+        Page.ListeBase.Actualiser(actualiserDossiersVisibles: false, actualisationForcee: false);
 
         // On wider screens the first visible record opens in the preview pane; on medium and
         // smaller it stays closed.
@@ -277,13 +277,13 @@ public class BarreOutilsBase<TItem> : ComponentBase where TItem : IDossier
         if (Page.ModeTableau)
         {
             barre.OpenComponent<Reinitialiser<TItem>>(26);
-            barre.AddComponentParameter(27, "Grid", Page?.TableauDossiers?.DefaultGrid);
-            barre.AddComponentParameter(28, "Id", Page?.TableauDossiers?.Id);
+            barre.AddComponentParameter(27, "DefaultGrid", Page?.TableauDossiers?.DefaultGrid);
+            barre.AddComponentParameter(28, "IdTableau", Page?.TableauDossiers?.Id);
             barre.AddComponentReferenceCapture(29, valeur => BoutonReinitialiser = (Reinitialiser<TItem>)valeur);
             barre.CloseComponent();
 
             barre.OpenComponent<SelectionColonnes<TItem>>(31);
-            barre.AddComponentParameter(32, "Grid", Page?.TableauDossiers?.DefaultGrid);
+            barre.AddComponentParameter(32, "DefaultGrid", Page?.TableauDossiers?.DefaultGrid);
             barre.CloseComponent();
         }
 

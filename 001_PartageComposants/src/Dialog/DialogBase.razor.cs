@@ -1,13 +1,62 @@
 using System;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using MudBlazor;
 using Partage.Helpers;
+using Partage.Helpers.Services;
 
 namespace Partage.Composants.Dialog;
 
 public partial class DialogBase : IBrowserViewportObserver
 {
+    [CascadingParameter]
+    public MudDialogInstance MudDialog { get; set; }
+
+    /// <summary>
+    /// Texte du dialog
+    /// </summary>
+    [Parameter]
+    public string ContentText { get; set; }
+
+    /// <summary>
+    /// Le contenu prend toute la hauteur disponible du dialog
+    /// </summary>
+    [Parameter]
+    public bool FullHeight { get; set; } = true;
+
+    [Parameter]
+    public bool AfficherBoutonPleinEcran { get; set; }
+
+    /// <summary>
+    /// Icône à afficher à gauche du titre
+    /// </summary>
+    [Parameter]
+    public string IconeTitre { get; set; }
+
+    [Parameter]
+    public Color CouleurIconeTitre { get; set; } = Color.Primary;
+
+    [Parameter]
+    public RenderFragment ChildContent { get; set; }
+
+    /// <summary>
+    /// Boutons du dialog ; Sauvegarder et Annuler par défaut
+    /// </summary>
+    [Parameter]
+    public RenderFragment ChildActionContent { get; set; }
+
+    [Inject]
+    protected BrowserService BrowserService { get; set; }
+
+    [Inject]
+    protected IBrowserViewportService BrowserViewportService { get; set; }
+
+    [Inject]
+    protected IJSRuntime JsRuntime { get; set; }
+
+    protected string className = "dialog-base-container";
+
     public Guid Id => Guid.NewGuid();
 
     public async Task NotifyBrowserViewportChangeAsync(BrowserViewportEventArgs browserViewportEventArgs)

@@ -30,9 +30,9 @@ namespace Partage.Composants.Listes
         /// <summary>
         /// Optionally reloads the inner list, then always re-renders.
         /// </summary>
-        public void Actualiser(bool actualiserListeDossiers = true, bool actualisationForcee = false)
+        public void Actualiser(bool actualiserDossiersVisibles = true, bool actualisationForcee = false)
         {
-            if (actualiserListeDossiers)
+            if (actualiserDossiersVisibles)
                 ListeDossiers.Liste.Actualiser(actualisationForcee);
             StateHasChanged();
         }

@@ -114,6 +114,22 @@ namespace Partage.Composants.Listes
             return dossiers;
         }
 
+        /// <summary>
+        /// Trie les dossiers selon le tri choisi ; ce que IDossier permet : le libellé. Les listes des modules
+        /// trient leurs autres champs.
+        /// </summary>
+        public virtual List<TItem> TrierDossiers(ObjetTri<TItem> objetTri)
+        {
+            if (objetTri.LibelleTri != triLibelle)
+            {
+                return objetTri.Dossiers;
+            }
+
+            return objetTri.LibelleSensTri == "desc"
+                ? objetTri.Dossiers.OrderByDescending(d => d.Libelle, StringComparer.CurrentCultureIgnoreCase).ToList()
+                : objetTri.Dossiers.OrderBy(d => d.Libelle, StringComparer.CurrentCultureIgnoreCase).ToList();
+        }
+
         public virtual Task OnInitialiser()
         {
             return Task.CompletedTask;

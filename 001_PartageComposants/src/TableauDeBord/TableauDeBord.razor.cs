@@ -96,7 +96,6 @@ public class TableauDeBord : ComponentBase
     {
         builder.OpenComponent<Bloc>(0);
         builder.AddAttribute(1, "Titre", titre);
-        builder.AddAttribute(2, "NbDossiers", "lines");
         builder.AddAttribute(3, "ChildContent", new RenderFragment(contenu =>
         {
             for (int i = 0; i <= lines; i++)

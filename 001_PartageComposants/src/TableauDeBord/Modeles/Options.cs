@@ -3,7 +3,7 @@ namespace Partage.Composants.TableauDeBord.Modeles
     /// <summary>
     ///     Options d'un graphique
     /// </summary>
-    public class Options
+    public class Options : IOptionTableauDeBord
     {
         /// <summary>
         ///     Libellé non traduit
@@ -36,6 +36,11 @@ namespace Partage.Composants.TableauDeBord.Modeles
             Libelle = libelle;
             Position = position;
         }
+
+        /// <summary>
+        /// Options nommées, à la première position ; OptionsHelper les crée ainsi
+        /// </summary>
+        public Options(string nomOption, string libelle) : this(nomOption, libelle, 0) { }
 
         /// <summary>
         /// Leaves every property unset, with nulls and zero, for callers that fill them in
