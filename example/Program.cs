@@ -50,6 +50,7 @@ builder.Services.AddScoped<WebsocketFactory>();
 
 // Partage.Composants
 builder.Services.AddScoped<ResourcesHelper>();
+builder.Services.AddScoped<CertificatService>();
 
 var app = builder.Build();
 

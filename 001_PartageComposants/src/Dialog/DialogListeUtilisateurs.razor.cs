@@ -3,6 +3,7 @@ using Fluxor;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using Partage.Composants.Helpers;
+using Partage.Composants.Tableau;
 using Partage.Helpers;
 using Partage.Helpers.Modeles;
 using Partage.Helpers.Services;
@@ -45,6 +46,8 @@ namespace Partage.Composants.Dialog
 
         [Inject]
         public BrowserService BrowserService { get; set; }
+
+        private TableauUtilisateurs tableauUtilisateurs;
         /// <summary>
         /// When the table was never rendered, an empty list is returned instead of null. Show then
         /// rejects it because it is not a HashSet.

@@ -30,7 +30,7 @@ namespace Partage.Composants.Tableau
     /// automatic re-render; rendering is controlled only by ShouldRender and explicit
     /// StateHasChanged calls.
     /// </summary>
-    public abstract class TableauDossiersBase<TItem> : ComponentBase, IBrowserViewportObserver, IHandleEvent where TItem : IDossier
+    public abstract class TableauDossiersBase<TItem> : ComponentBase, IBrowserViewportObserver, IHandleEvent, IAsyncDisposable where TItem : IDossier
     {
         [Inject]
         private ILocalStorageService LocalStorage { get; set; } = default!;

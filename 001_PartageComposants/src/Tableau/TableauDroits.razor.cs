@@ -8,8 +8,47 @@ using RowDirection = Syncfusion.Blazor.Grids.RowDirection;
 
 namespace Partage.Composants.Tableau;
 
-public partial class TableauDroits : IBrowserViewportObserver
+public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
 {
+    #region Paramètres
+
+    /// <summary>
+    /// Fonctionnalités affichées, une ligne chacune, avec une colonne par droit
+    /// </summary>
+    [Parameter]
+    public List<Fonctionnalite> Fonctionnalites { get; set; } = new();
+
+    public SfGrid<Fonctionnalite> DefaultGrid { get; set; }
+
+    [Inject]
+    private IBrowserViewportService BrowserViewportService { get; set; }
+
+    [Inject]
+    private IJSRuntime JsRuntime { get; set; }
+
+    /// <inheritdoc />
+    public Guid Id { get; } = Guid.NewGuid();
+
+    private readonly string idTableau = "droits-grid";
+
+    private string ValeurRecherche { get; set; }
+
+    /// <summary>
+    /// Vrai jusqu'à la fin de la première action du tableau
+    /// </summary>
+    private bool Chargement { get; set; } = true;
+
+    private bool isSmallerThanMd;
+
+    private RowDirection rowDirection;
+
+    /// <summary>
+    /// Identifiant de la première fonctionnalité dont les colonnes de droits sont affichées
+    /// </summary>
+    private int? idModule;
+
+    #endregion
+
     #region Règles de lecture
 
     /// <inheritdoc />
