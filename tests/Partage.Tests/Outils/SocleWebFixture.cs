@@ -1,16 +1,15 @@
 using Authentification.Service;
-using Authentification.Store;
 using Fluxor;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Module.Core;
-using Module.Core.Services;
+using Partage.Exemple;
 using SocleWeb;
 
 namespace Partage.Tests.Outils;
 
 /// <summary>
-/// Le remplaçant du socle web démarré sur un port libre, et les services d'une session connectée comme l'exemple les enregistre
+/// Le remplaçant du socle web démarré sur un port libre, et les services d'une session comme l'exemple les enregistre
 /// </summary>
 public sealed class SocleWebFixture : IAsyncLifetime
 {
@@ -29,25 +28,30 @@ public sealed class SocleWebFixture : IAsyncLifetime
     public HttpClient CreerClient() => new() { BaseAddress = new Uri(Url) };
 
     /// <summary>
-    /// Ajoute les services de session de l'exemple, sans connexion
+    /// Ajoute les services de l'exemple et sa configuration, pointée sur ce socle web
     /// </summary>
     public IServiceCollection AjouterServices(IServiceCollection services) => services
-        .AddFluxor(options => options.ScanAssemblies(typeof(AuthentificationState).Assembly))
-        .AddScoped(_ => CreerClient())
-        .AddScoped<CacheSession>()
-        .AddScoped<OptionsWeb>()
-        .AddScoped<InitWebsocketSession>()
-        .AddScoped<IAuthService, AuthService>();
+        .AjouterServicesPartage(Url)
+        .AddSingleton<IConfiguration>(new ConfigurationBuilder()
+            .AddInMemoryCollection(new Dictionary<string, string?> { ["Parametres:UrlSocleWeb"] = Url })
+            .Build());
 
     /// <summary>
-    /// Services d'une session connectée avec la clé et l'organisation données
+    /// Initialise le store Fluxor des services et connecte la session avec la clé et l'organisation données
+    /// </summary>
+    public static async Task Connecter(IServiceProvider services, string apiKey = "cle-camille-martin", string codeOrganisation = "VALFLEURI")
+    {
+        await services.GetRequiredService<IStore>().InitializeAsync();
+        Assert.True(await services.GetRequiredService<IAuthService>().LoginAvecApiKey(apiKey, codeOrganisation));
+    }
+
+    /// <summary>
+    /// Services d'une session connectée, hors composants
     /// </summary>
     public async Task<IServiceProvider> Connecter(string apiKey = "cle-camille-martin", string codeOrganisation = "VALFLEURI")
     {
         var services = AjouterServices(new ServiceCollection()).BuildServiceProvider();
-        await services.GetRequiredService<IStore>().InitializeAsync();
-        Assert.True(await services.GetRequiredService<IAuthService>().LoginAvecApiKey(apiKey, codeOrganisation));
-
+        await Connecter(services, apiKey, codeOrganisation);
         return services;
     }
 }
