@@ -11,7 +11,7 @@ var urlSocleWeb = builder.Configuration.ObtenirUrlSocleWeb();
 
 // Remplaçants du socle web et de l'assistant du poste de travail, démarrés avec l'exemple (voir stubs/)
 await using var socleWeb = await SocleWebFactice.DemarrerAsync(urlSocleWeb);
-await using var assistantPoste = await AssistantPosteFactice.DemarrerAsync();
+await using var assistantPoste = await AssistantPosteFactice.DemarrerAsync(builder.Configuration.GetValue("Parametres:PortAssistantPoste", 9550));
 
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 builder.Services.AjouterServicesPartage(urlSocleWeb);
