@@ -13,9 +13,9 @@ public class TableauDeBordExemple : Partage.Composants.TableauDeBord.TableauDeBo
     {
         var dossiers = DossiersExemple.Entre(dateDebut, dateFin);
         blocElements.Clear();
-        blocElements.Add(BlocStatistique("Etats", "Dossiers par état", dossiers, d => d.Etat, "Etats"));
-        blocElements.Add(BlocStatistique("Natures", "Dossiers par nature", dossiers, d => d.Nature, "NatureSuivi"));
-        blocElements.Add(BlocStatistique("Urgences", "Urgence", dossiers, d => d.Urgent ? "Urgents" : "Non urgents", null));
+        blocElements.Add(Statistique("Etats", "Dossiers par état", dossiers, d => d.Etat, "Etats"));
+        blocElements.Add(Statistique("Natures", "Dossiers par nature", dossiers, d => d.Nature, "NatureSuivi"));
+        blocElements.Add(Statistique("Urgences", "Urgence", dossiers, d => d.Urgent ? "Urgents" : "Non urgents", null));
         blocElements.Add(builder =>
         {
             builder.OpenComponent<BlocATraiter>(0);
@@ -28,18 +28,18 @@ public class TableauDeBordExemple : Partage.Composants.TableauDeBord.TableauDeBo
     /// <summary>
     /// Bloc d'une statistique, ses options lues dans celles de l'utilisateur (clé module + bloc + "OptionsTableauDeBord")
     /// </summary>
-    private RenderFragment BlocStatistique(string nomBloc, string titre, List<DossierExemple> dossiers, Func<DossierExemple, string> cle, string? filtre)
+    private RenderFragment Statistique(string nomBloc, string titre, List<DossierExemple> dossiers, Func<DossierExemple, string> cle, string? filtre)
     {
         var options = OptionsHelper<Options>.ObtenirOptions(NomModule + nomBloc + "OptionsTableauDeBord", titre, AuthentificationState.Value.Authentification);
         var lignes = dossiers.GroupBy(cle).Select(g => new Ligne { Libelle = g.Key, Nombre = g.Count() }).ToList();
         return builder =>
         {
             builder.OpenComponent<BlocStatistique>(0);
-            builder.AddComponentParameter(1, nameof(Modules.TableauDeBord.BlocStatistique.Options), options);
-            builder.AddComponentParameter(2, nameof(Modules.TableauDeBord.BlocStatistique.Lignes), lignes);
-            builder.AddComponentParameter(3, nameof(Modules.TableauDeBord.BlocStatistique.Lien), filtre == null ? null
+            builder.AddComponentParameter(1, nameof(BlocStatistique.Options), options);
+            builder.AddComponentParameter(2, nameof(BlocStatistique.Lignes), lignes);
+            builder.AddComponentParameter(3, nameof(BlocStatistique.Lien), filtre == null ? null
                 : new Func<string, string>(valeur => $"dossiers?{filtre}={Uri.EscapeDataString(valeur)}&DateDebut={dateDebut:yyyy-MM-dd}&DateFin={dateFin:yyyy-MM-dd}"));
-            builder.AddComponentParameter(4, nameof(Modules.TableauDeBord.BlocStatistique.OptionChanged), EventCallback.Factory.Create<IOptionTableauDeBord>(this, OnOptionChanged));
+            builder.AddComponentParameter(4, nameof(BlocStatistique.OptionChanged), EventCallback.Factory.Create<IOptionTableauDeBord>(this, OnOptionChanged));
             builder.CloseComponent();
         };
     }
