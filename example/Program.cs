@@ -1,8 +1,12 @@
+using System.Globalization;
 using AssistantPoste;
 using Partage.Exemple;
 using Partage.Exemple.Components;
 using Partage.Helpers.Extensions;
 using SocleWeb;
+
+// Application française : dates, nombres et textes des composants en français
+CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("fr-FR");
 
 var builder = WebApplication.CreateBuilder(args);
 // Les fichiers des bibliothèques (MudBlazor, Partage.Composants) servis depuis la compilation, quel que soit l'environnement
