@@ -299,6 +299,11 @@ public partial class IconBouton : ComponentBase
     /// </summary>
     private void OnDragEnd()
     {
+        // Sans survol en cours (fichier choisi par clic), il n'y a pas de variante à restaurer
+        if (!onDrag)
+        {
+            return;
+        }
 
         Variant = originVariant;
         onDrag = false;
@@ -306,7 +311,7 @@ public partial class IconBouton : ComponentBase
 
     /// <summary>
     /// In file-picker mode, Enter opens the browser file dialog by clicking the hidden input
-    /// through the page's clickOnElementById function. Otherwise Enter acts like a click.
+    /// through the page's clickOnElementById function. Otherwise the button's own click answers Enter.
     /// </summary>
     private void OnKeyDown(KeyboardEventArgs e)
     {
@@ -316,10 +321,6 @@ public partial class IconBouton : ComponentBase
             {
                 Console.WriteLine("IsInputFile");
                 JsRuntime.InvokeVoidAsync("clickOnElementById", GetInputFileId());
-            }
-            else
-            {
-                OnClick.InvokeAsync();
             }
         }
     }
