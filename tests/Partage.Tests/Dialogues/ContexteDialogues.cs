@@ -14,6 +14,8 @@ public abstract class ContexteDialogues : ContexteComposants
 {
     protected IRenderedComponent<MudDialogProvider> Fournisseur { get; }
 
+    protected IRenderedComponent<MudSnackbarProvider> Notifications { get; }
+
     protected IDialogService DialogService => Services.GetRequiredService<IDialogService>();
 
     protected ContexteDialogues(SocleWebFixture socleWeb) : base(socleWeb)
@@ -21,7 +23,7 @@ public abstract class ContexteDialogues : ContexteComposants
         // Les dialogues calculent leur hauteur d'après celle de la fenêtre
         JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Height = 900, Width = 1400 });
         Fournisseur = Render<MudDialogProvider>();
-        Render<MudSnackbarProvider>();
+        Notifications = Render<MudSnackbarProvider>();
     }
 
     /// <summary>
