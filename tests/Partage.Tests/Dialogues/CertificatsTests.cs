@@ -1,4 +1,6 @@
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using Partage.Composants.Certificats;
 using Partage.Composants.Modeles;
@@ -20,8 +22,8 @@ public class CertificatsTests : ContexteDialogues
     /// <summary>
     /// Cellules des lignes du tableau des certificats
     /// </summary>
-    internal static List<string[]> Lignes<T>(IRenderedComponent<T> rendu) where T : Microsoft.AspNetCore.Components.IComponent => rendu.FindAll("#certificats-fusiones tr.e-row")
-        .Select(l => l.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToArray()).ToList();
+    private static List<string[]> Lignes<T>(IRenderedComponent<T> rendu) where T : IComponent =>
+        rendu.FindAll("#certificats-fusiones tr.e-row").Select(l => l.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToArray()).ToList();
 
     private void CliquerLigne(string nom) =>
         Fournisseur.WaitForElements("#certificats-fusiones tr.e-row").First(l => l.TextContent.Contains(nom)).Click();
@@ -29,7 +31,7 @@ public class CertificatsTests : ContexteDialogues
     private void SaisirMotDePasse(string motDePasse)
     {
         Fournisseur.WaitForElement("input[type=password]").Input(motDePasse);
-        Fournisseur.Find("input[type=password]").KeyUp(new Microsoft.AspNetCore.Components.Web.KeyboardEventArgs { Key = "Enter" });
+        Fournisseur.Find("input[type=password]").KeyUp(new KeyboardEventArgs { Key = "Enter" });
     }
 
     [Fact]
