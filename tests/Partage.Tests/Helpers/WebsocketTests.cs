@@ -1,5 +1,4 @@
 using System.Text;
-using AssistantPoste;
 using Authentification.Store;
 using Fluxor;
 using Microsoft.AspNetCore.Builder;
@@ -17,19 +16,7 @@ public sealed class AssistantPosteFixture : IAsyncLifetime
 {
     private WebApplication assistant = null!;
 
-    public async Task InitializeAsync()
-    {
-        for (var port = 9550; assistant == null; port++)
-        {
-            try
-            {
-                assistant = await AssistantPosteFactice.DemarrerAsync(port);
-            }
-            catch (IOException) when (port < 9554)
-            {
-            }
-        }
-    }
+    public async Task InitializeAsync() => assistant = await AssistantPosteEssai.Demarrer();
 
     public Task DisposeAsync() => assistant.DisposeAsync().AsTask();
 }

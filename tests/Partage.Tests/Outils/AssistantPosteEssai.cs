@@ -1,7 +1,7 @@
 using AssistantPoste;
 using Microsoft.AspNetCore.Builder;
 
-namespace Partage.Tests.Dialogues;
+namespace Partage.Tests.Outils;
 
 /// <summary>
 /// Tests qui dépendent de l'assistant du poste présent ou absent : ils passent seuls, aucun autre test ne démarrant
