@@ -5,14 +5,12 @@ using Microsoft.AspNetCore.Components;
 
 namespace Syncfusion.Blazor.Grids;
 
-public class GridPageSettings : IComponent
+/// <summary>
+/// A settings component: renders nothing and hands itself to the parent grid when its parameters are set.
+/// </summary>
+public abstract class ReglageGrille : IComponent
 {
-    [Parameter] public int PageSize { get; set; } = 12;
-    /// <summary>How many page numbers the pager shows at once.</summary>
-    [Parameter] public int PageCount { get; set; } = 8;
-    [Parameter] public int[] PageSizes { get; set; }
-
-    [CascadingParameter] private IGrilleParente Grille { get; set; }
+    [CascadingParameter] internal IGrilleParente Grille { get; set; }
 
     void IComponent.Attach(RenderHandle renderHandle) { }
 
@@ -24,7 +22,15 @@ public class GridPageSettings : IComponent
     }
 }
 
-public class GridSearchSettings : IComponent
+public class GridPageSettings : ReglageGrille
+{
+    [Parameter] public int PageSize { get; set; } = 12;
+    /// <summary>How many page numbers the pager shows at once.</summary>
+    [Parameter] public int PageCount { get; set; } = 8;
+    [Parameter] public int[] PageSizes { get; set; }
+}
+
+public class GridSearchSettings : ReglageGrille
 {
     [Parameter] public bool IgnoreCase { get; set; }
     [Parameter] public bool IgnoreAccent { get; set; }
@@ -32,20 +38,9 @@ public class GridSearchSettings : IComponent
 
     /// <summary>The current search text, set by SfGrid.SearchAsync.</summary>
     public string Key { get; set; } = "";
-
-    [CascadingParameter] private IGrilleParente Grille { get; set; }
-
-    void IComponent.Attach(RenderHandle renderHandle) { }
-
-    Task IComponent.SetParametersAsync(ParameterView parameters)
-    {
-        parameters.SetParameterProperties(this);
-        Grille?.EnregistrerReglage(this);
-        return Task.CompletedTask;
-    }
 }
 
-public class GridSelectionSettings : IComponent
+public class GridSelectionSettings : ReglageGrille
 {
     [Parameter] public SelectionType Type { get; set; }
     /// <summary>When true, rows are selected only through the checkbox column.</summary>
@@ -53,53 +48,20 @@ public class GridSelectionSettings : IComponent
     /// <summary>When true, clicking a selected row (Single type) deselects it.</summary>
     [Parameter] public bool EnableToggle { get; set; }
     [Parameter] public bool PersistSelection { get; set; }
-
-    [CascadingParameter] private IGrilleParente Grille { get; set; }
-
-    void IComponent.Attach(RenderHandle renderHandle) { }
-
-    Task IComponent.SetParametersAsync(ParameterView parameters)
-    {
-        parameters.SetParameterProperties(this);
-        Grille?.EnregistrerReglage(this);
-        return Task.CompletedTask;
-    }
 }
 
-public class GridFilterSettings : IComponent
+public class GridFilterSettings : ReglageGrille
 {
     [Parameter] public FilterType Type { get; set; }
-
-    [CascadingParameter] private IGrilleParente Grille { get; set; }
-
-    void IComponent.Attach(RenderHandle renderHandle) { }
-
-    Task IComponent.SetParametersAsync(ParameterView parameters)
-    {
-        parameters.SetParameterProperties(this);
-        Grille?.EnregistrerReglage(this);
-        return Task.CompletedTask;
-    }
 }
 
-public class GridTemplates : IComponent
+public class GridTemplates : ReglageGrille
 {
     /// <summary>Shown in place of the rows when no row matches.</summary>
     [Parameter] public RenderFragment<EmptyRecordTemplateContext> EmptyRecordTemplate { get; set; }
-
-    [CascadingParameter] private IGrilleParente Grille { get; set; }
-
-    void IComponent.Attach(RenderHandle renderHandle) { }
-
-    Task IComponent.SetParametersAsync(ParameterView parameters)
-    {
-        parameters.SetParameterProperties(this);
-        Grille?.EnregistrerReglage(this);
-        return Task.CompletedTask;
-    }
 }
 
-public class GridEvents<TValue> : IComponent
+public class GridEvents<TValue> : ReglageGrille
 {
     [Parameter] public EventCallback<RowSelectEventArgs<TValue>> RowSelected { get; set; }
     [Parameter] public EventCallback<RowDeselectEventArgs<TValue>> RowDeselected { get; set; }
@@ -107,15 +69,4 @@ public class GridEvents<TValue> : IComponent
     [Parameter] public EventCallback<ActionEventArgs<TValue>> OnActionComplete { get; set; }
     /// <summary>Raised once, after the grid's first render.</summary>
     [Parameter] public EventCallback<object> Created { get; set; }
-
-    [CascadingParameter] private IGrilleParente Grille { get; set; }
-
-    void IComponent.Attach(RenderHandle renderHandle) { }
-
-    Task IComponent.SetParametersAsync(ParameterView parameters)
-    {
-        parameters.SetParameterProperties(this);
-        Grille?.EnregistrerReglage(this);
-        return Task.CompletedTask;
-    }
 }
