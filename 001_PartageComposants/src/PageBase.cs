@@ -463,7 +463,7 @@ namespace Partage.Composants
                 await BrowserViewportService.SubscribeAsync(this, fireImmediately: true);
             }
 
-            if (initialiserListe)
+            if (initialiserListe && ListeBase is not null)
             {
                 // The list component exists only after rendering, so its initialisation waits for
                 // a render after list view is chosen.

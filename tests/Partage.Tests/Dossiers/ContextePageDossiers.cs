@@ -1,0 +1,103 @@
+using Authentification.Store;
+using Bunit;
+using Fluxor;
+using Microsoft.Extensions.DependencyInjection;
+using MudBlazor;
+using MudBlazor.Services;
+using Newtonsoft.Json.Linq;
+using Partage.Exemple.Modules.Dossiers;
+using Partage.Helpers.Services;
+using Partage.Tests.Outils;
+
+namespace Partage.Tests.Dossiers;
+
+/// <summary>
+/// Les tests de la page des dossiers passent seuls : Ui, le cache des profils et celui des modules sont statiques
+/// </summary>
+[CollectionDefinition(nameof(ContextePageDossiers), DisableParallelization = true)]
+public class CollectionPageDossiers
+{
+}
+
+/// <summary>
+/// Contexte des tests de la page du parapheur de l'exemple (PageDossiers) : dialogues, largeur de la fenêtre, page chargée
+/// </summary>
+[Collection(nameof(ContextePageDossiers))]
+public abstract class ContextePageDossiers : ContexteComposants
+{
+    protected IRenderedComponent<MudDialogProvider> Dialogues { get; }
+
+    protected ContextePageDossiers(SocleWebFixture socleWeb) : base(socleWeb)
+    {
+        DefaultWaitTimeout = TimeSpan.FromSeconds(5);
+        Dialogues = Render<MudDialogProvider>();
+        JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Height = 900, Width = 1400 });
+        JSInterop.Setup<BrowserDimension>("getDimensionsElement", _ => true).SetResult(new BrowserDimension { Height = 50 });
+    }
+
+    /// <summary>
+    /// Connecte l'utilisateur et affiche la page dans une fenêtre de la largeur donnée, jusqu'à ses dossiers chargés
+    /// </summary>
+    protected async Task<IRenderedComponent<PageDossiers>> OuvrirPage(string apiKey = "cle-camille-martin", int largeur = 1400,
+        Action<ComponentParameterCollectionBuilder<PageDossiers>>? parametres = null)
+    {
+        await Connecter(apiKey);
+        // Le cache des profils est statique : chaque page les lit sur le socle web de sa classe de tests
+        ProfilRecherche.ViderCache();
+        // La taille n'est donnée qu'après le premier rendu, comme le navigateur répond après coup
+        var taille = JSInterop.Setup<BrowserWindowSize>("mudResizeListener.getBrowserWindowSize");
+        var page = Render(parametres ?? (_ => { }));
+        taille.SetResult(new BrowserWindowSize { Width = largeur, Height = 900 });
+        page.WaitForState(() => !page.Instance.Chargement && page.Instance.Dossiers != null);
+        return page;
+    }
+
+    /// <summary>
+    /// Numéros des dossiers affichés par le tableau, dans l'ordre
+    /// </summary>
+    protected static List<string> NumerosTableau(IRenderedComponent<PageDossiers> page) =>
+        page.FindAll("tbody tr.e-row td:nth-child(2)").Select(c => c.TextContent.Trim()).ToList();
+
+    /// <summary>
+    /// Les options de l'utilisateur lues par une nouvelle connexion, une fois celle de la clé donnée enregistrée
+    /// (l'enregistrement de la page n'est pas attendu par elle)
+    /// </summary>
+    protected async Task<Dictionary<string, string>> OptionsServeur(string apiKey, string cle)
+    {
+        for (var essai = 0; ; essai++)
+        {
+            var services = await SocleWeb.Connecter(apiKey);
+            var options = services.GetRequiredService<IState<AuthentificationState>>().Value.Authentification.Options;
+            if (options.Any(o => o.Cle == cle) || essai == 30)
+            {
+                return options.ToDictionary(o => o.Cle, o => o.Valeur);
+            }
+            await Task.Delay(100);
+        }
+    }
+
+    /// <summary>
+    /// Les profils de recherche du parapheur (module 1, état 2) sur le socle web, une fois la condition remplie
+    /// (le dialog enregistre après s'être fermé ou redessiné)
+    /// </summary>
+    protected async Task<List<JToken>> ProfilsServeur(Func<List<JToken>, bool> condition)
+    {
+        for (var essai = 0; ; essai++)
+        {
+            var json = await SocleWeb.CreerClient().GetStringAsync("Profil/ChargerProfils?etat=2&idModule=1");
+            var profils = JObject.Parse(json)["payload"]!.ToList();
+            if (condition(profils) || essai == 30)
+            {
+                return profils;
+            }
+            await Task.Delay(100);
+        }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        // Ui garde la dernière taille : on lui rend celle d'un écran d'ordinateur
+        Partage.Helpers.Ui.IsSmallerThanMd(new BrowserWindowSize { Width = 1920, Height = 1280 });
+        base.Dispose(disposing);
+    }
+}
