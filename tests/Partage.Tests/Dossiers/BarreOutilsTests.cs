@@ -16,13 +16,6 @@ public class BarreOutilsTests : ContextePageDossiers
     {
     }
 
-    /// <summary>
-    /// Choisit le profil dans le filtre de la barre d'outils, comme le fait sa liste déroulante
-    /// </summary>
-    private static Task ChoisirFiltre(IRenderedComponent<PageDossiers> page, int identifiant) =>
-        page.InvokeAsync(() => page.FindComponent<MudAutocomplete<ProfilRecherche>>().Instance.ValueChanged
-            .InvokeAsync(page.Instance.Profils.Single(p => p.Identifiant == identifiant)));
-
     private IRenderedComponent<RechercheAvanceeDossiers> RechercheAvancee()
     {
         Dialogues.WaitForElement(".criteres-recherche");
@@ -82,8 +75,8 @@ public class BarreOutilsTests : ContextePageDossiers
 
         Dialogues.Find("#critere-objet").Input("Arrêté");
         Dialogues.Find("#btn-profil-sauvegarder").Click();
-        var enregistre = (await ProfilsServeur(l => (string?)l.Single(EstLeProfil)["recherche"]!["Objet"] == "Arrêté")).Single(EstLeProfil);
-        Assert.Equal("Arrêté", (string?)enregistre["recherche"]!["Objet"]);
+        string? Objet(List<JToken> profils) => (string?)(profils.Single(EstLeProfil)["recherche"] as JObject)?["Objet"];
+        Assert.Equal("Arrêté", Objet(await ProfilsServeur(l => Objet(l) == "Arrêté")));
 
         Dialogues.Find("#btn-profil-renommer").Click();
         Dialogues.WaitForAssertion(() => Assert.Equal(2, Dialogues.FindAll(".mud-dialog").Count));

@@ -6,7 +6,7 @@ using MudBlazor;
 using MudBlazor.Services;
 using Newtonsoft.Json.Linq;
 using Partage.Exemple.Modules.Dossiers;
-using Partage.Helpers.Services;
+using Partage.Helpers.Modeles;
 using Partage.Tests.Outils;
 
 namespace Partage.Tests.Dossiers;
@@ -27,12 +27,18 @@ public abstract class ContextePageDossiers : ContexteComposants
 {
     protected IRenderedComponent<MudDialogProvider> Dialogues { get; }
 
+    /// <summary>
+    /// Les menus et listes déroulantes ouverts (un second fournisseur de popovers, dont ce contexte garde le rendu)
+    /// </summary>
+    protected IRenderedComponent<MudPopoverProvider> Popovers { get; }
+
     protected ContextePageDossiers(SocleWebFixture socleWeb) : base(socleWeb)
     {
         DefaultWaitTimeout = TimeSpan.FromSeconds(5);
         Dialogues = Render<MudDialogProvider>();
-        JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Height = 900, Width = 1400 });
-        JSInterop.Setup<BrowserDimension>("getDimensionsElement", _ => true).SetResult(new BrowserDimension { Height = 50 });
+        Popovers = Render<MudPopoverProvider>();
+        JSInterop.Setup<Partage.Helpers.Services.BrowserDimension>("getDimensions").SetResult(new Partage.Helpers.Services.BrowserDimension { Height = 900, Width = 1400 });
+        JSInterop.Setup<Partage.Helpers.Services.BrowserDimension>("getDimensionsElement", _ => true).SetResult(new Partage.Helpers.Services.BrowserDimension { Height = 50 });
     }
 
     /// <summary>
@@ -43,12 +49,31 @@ public abstract class ContextePageDossiers : ContexteComposants
     {
         await Connecter(apiKey);
         // Le cache des profils est statique : chaque page les lit sur le socle web de sa classe de tests
-        ProfilRecherche.ViderCache();
+        Partage.Helpers.Services.ProfilRecherche.ViderCache();
         // La taille n'est donnée qu'après le premier rendu, comme le navigateur répond après coup
         var taille = JSInterop.Setup<BrowserWindowSize>("mudResizeListener.getBrowserWindowSize");
         var page = Render(parametres ?? (_ => { }));
         taille.SetResult(new BrowserWindowSize { Width = largeur, Height = 900 });
         page.WaitForState(() => !page.Instance.Chargement && page.Instance.Dossiers != null);
+        page.WaitForAssertion(() => Assert.True(page.Instance.Dossiers.Count == 0 || page.FindAll("tr.e-row, .ligne-dossier").Count > 0));
+        return page;
+    }
+
+    /// <summary>
+    /// Choisit le profil dans le filtre de la barre d'outils, comme le fait sa liste déroulante
+    /// </summary>
+    protected static Task ChoisirFiltre(IRenderedComponent<PageDossiers> page, int identifiant) =>
+        page.InvokeAsync(() => page.FindComponent<MudAutocomplete<ProfilRecherche>>().Instance.ValueChanged
+            .InvokeAsync(page.Instance.Profils.Single(p => p.Identifiant == identifiant)));
+
+    /// <summary>
+    /// La page passée en vue liste
+    /// </summary>
+    protected async Task<IRenderedComponent<PageDossiers>> OuvrirListe(string apiKey = "cle-julien-bernard")
+    {
+        var page = await OuvrirPage(apiKey);
+        page.Find("button.bouton-vue-liste").Click();
+        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll(".ligne-dossier")));
         return page;
     }
 
