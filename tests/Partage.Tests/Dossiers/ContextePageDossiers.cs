@@ -37,6 +37,8 @@ public abstract class ContextePageDossiers : ContexteComposants
         DefaultWaitTimeout = TimeSpan.FromSeconds(5);
         Dialogues = Render<MudDialogProvider>();
         Popovers = Render<MudPopoverProvider>();
+        // Le libellé du nombre de sélectionnés se place dans le pied du tableau, comme dans le navigateur
+        JSInterop.Setup<bool>("injectComposantLibelleSelectionneDataGrid").SetResult(true);
         JSInterop.Setup<Partage.Helpers.Services.BrowserDimension>("getDimensions").SetResult(new Partage.Helpers.Services.BrowserDimension { Height = 900, Width = 1400 });
         JSInterop.Setup<Partage.Helpers.Services.BrowserDimension>("getDimensionsElement", _ => true).SetResult(new Partage.Helpers.Services.BrowserDimension { Height = 50 });
     }
@@ -55,7 +57,9 @@ public abstract class ContextePageDossiers : ContexteComposants
         var page = Render(parametres ?? (_ => { }));
         taille.SetResult(new BrowserWindowSize { Width = largeur, Height = 900 });
         page.WaitForState(() => !page.Instance.Chargement && page.Instance.Dossiers != null);
-        page.WaitForAssertion(() => Assert.True(page.Instance.Dossiers.Count == 0 || page.FindAll("tr.e-row, .ligne-dossier").Count > 0));
+        // Jusqu'au dernier rendu de la mise en place : le libellé du nombre de sélectionnés du tableau, ou la liste
+        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll(page.Instance.ModeTableau ? "#nombre-selection" : ".ligne-dossier")
+            .Where(e => e.TextContent.Trim() != "")));
         return page;
     }
 
