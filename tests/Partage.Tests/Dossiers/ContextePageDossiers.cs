@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using Partage.Exemple.Modules.Dossiers;
 using Partage.Helpers.Modeles;
 using Partage.Tests.Outils;
+using BrowserDimension = Partage.Helpers.Services.BrowserDimension;
 
 namespace Partage.Tests.Dossiers;
 
@@ -39,8 +40,8 @@ public abstract class ContextePageDossiers : ContexteComposants
         Popovers = Render<MudPopoverProvider>();
         // Le libellé du nombre de sélectionnés se place dans le pied du tableau, comme dans le navigateur
         JSInterop.Setup<bool>("injectComposantLibelleSelectionneDataGrid").SetResult(true);
-        JSInterop.Setup<Partage.Helpers.Services.BrowserDimension>("getDimensions").SetResult(new Partage.Helpers.Services.BrowserDimension { Height = 900, Width = 1400 });
-        JSInterop.Setup<Partage.Helpers.Services.BrowserDimension>("getDimensionsElement", _ => true).SetResult(new Partage.Helpers.Services.BrowserDimension { Height = 50 });
+        JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Height = 900, Width = 1400 });
+        JSInterop.Setup<BrowserDimension>("getDimensionsElement", _ => true).SetResult(new BrowserDimension { Height = 50 });
     }
 
     /// <summary>
@@ -88,40 +89,36 @@ public abstract class ContextePageDossiers : ContexteComposants
         page.FindAll("tbody tr.e-row td:nth-child(2)").Select(c => c.TextContent.Trim()).ToList();
 
     /// <summary>
-    /// Les options de l'utilisateur lues par une nouvelle connexion, une fois celle de la clé donnée enregistrée
-    /// (l'enregistrement de la page n'est pas attendu par elle)
+    /// Relit la valeur jusqu'à ce qu'elle remplisse la condition : la page et les dialogs n'attendent pas leurs
+    /// enregistrements sur le socle web
     /// </summary>
-    protected async Task<Dictionary<string, string>> OptionsServeur(string apiKey, string cle)
+    private static async Task<T> Attendre<T>(Func<Task<T>> lire, Func<T, bool> condition)
     {
         for (var essai = 0; ; essai++)
         {
-            var services = await SocleWeb.Connecter(apiKey);
-            var options = services.GetRequiredService<IState<AuthentificationState>>().Value.Authentification.Options;
-            if (options.Any(o => o.Cle == cle) || essai == 30)
+            var valeur = await lire();
+            if (condition(valeur) || essai == 30)
             {
-                return options.ToDictionary(o => o.Cle, o => o.Valeur);
+                return valeur;
             }
             await Task.Delay(100);
         }
     }
 
     /// <summary>
-    /// Les profils de recherche du parapheur (module 1, état 2) sur le socle web, une fois la condition remplie
-    /// (le dialog enregistre après s'être fermé ou redessiné)
+    /// Les options de l'utilisateur lues par une nouvelle connexion, une fois la clé donnée enregistrée
     /// </summary>
-    protected async Task<List<JToken>> ProfilsServeur(Func<List<JToken>, bool> condition)
-    {
-        for (var essai = 0; ; essai++)
-        {
-            var json = await SocleWeb.CreerClient().GetStringAsync("Profil/ChargerProfils?etat=2&idModule=1");
-            var profils = JObject.Parse(json)["payload"]!.ToList();
-            if (condition(profils) || essai == 30)
-            {
-                return profils;
-            }
-            await Task.Delay(100);
-        }
-    }
+    protected Task<Dictionary<string, string>> OptionsServeur(string apiKey, string cle) => Attendre(
+        async () => (await SocleWeb.Connecter(apiKey)).GetRequiredService<IState<AuthentificationState>>().Value.Authentification
+            .Options.ToDictionary(o => o.Cle, o => o.Valeur),
+        options => options.ContainsKey(cle));
+
+    /// <summary>
+    /// Les profils de recherche du parapheur (module 1, état 2) sur le socle web, une fois la condition remplie
+    /// </summary>
+    protected Task<List<JToken>> ProfilsServeur(Func<List<JToken>, bool> condition) => Attendre(
+        async () => JObject.Parse(await SocleWeb.CreerClient().GetStringAsync("Profil/ChargerProfils?etat=2&idModule=1"))["payload"]!.ToList(),
+        condition);
 
     protected override void Dispose(bool disposing)
     {
