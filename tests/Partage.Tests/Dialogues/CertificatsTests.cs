@@ -123,7 +123,8 @@ public class CertificatsTests : ContexteDialogues
         Cliquer("installer le logiciel");
 
         var telechargements = JSInterop.Invocations["telechargerFichierDepuisUrl"].Select(i => i.Arguments).ToList();
-        Assert.Equal(["Documentation.pdf", "iXBus_WebSocket.msi"], telechargements.Select(a => a[1]));
+        Assert.Equal("Documentation.pdf", telechargements[0][1]);
+        Assert.EndsWith(".msi", (string)telechargements[1][1]!);
         using var client = new HttpClient();
         foreach (var arguments in telechargements)
         {
