@@ -8,7 +8,6 @@ using Partage.Tests.Outils;
 
 namespace Partage.Tests.Dialogues;
 
-[Collection(AssistantPosteEssai.Nom)]
 public class CertificatsTests : ContexteDialogues
 {
     private const string CertificatServeur = "Certificat d'essai de Camille Martin";

@@ -13,31 +13,16 @@ using BrowserDimension = Partage.Helpers.Services.BrowserDimension;
 namespace Partage.Tests.Dossiers;
 
 /// <summary>
-/// Les tests de la page des dossiers passent seuls : Ui, le cache des profils et celui des modules sont statiques
-/// </summary>
-[CollectionDefinition(nameof(ContextePageDossiers), DisableParallelization = true)]
-public class CollectionPageDossiers
-{
-}
-
-/// <summary>
 /// Contexte des tests de la page du parapheur de l'exemple (PageDossiers) : dialogues, largeur de la fenêtre, page chargée
 /// </summary>
-[Collection(nameof(ContextePageDossiers))]
 public abstract class ContextePageDossiers : ContexteComposants
 {
     protected IRenderedComponent<MudDialogProvider> Dialogues { get; }
-
-    /// <summary>
-    /// Les menus et listes déroulantes ouverts (un second fournisseur de popovers, dont ce contexte garde le rendu)
-    /// </summary>
-    protected IRenderedComponent<MudPopoverProvider> Popovers { get; }
 
     protected ContextePageDossiers(SocleWebFixture socleWeb) : base(socleWeb)
     {
         DefaultWaitTimeout = TimeSpan.FromSeconds(5);
         Dialogues = Render<MudDialogProvider>();
-        Popovers = Render<MudPopoverProvider>();
         // Le libellé du nombre de sélectionnés se place dans le pied du tableau, comme dans le navigateur
         JSInterop.Setup<bool>("injectComposantLibelleSelectionneDataGrid").SetResult(true);
         JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Height = 900, Width = 1400 });

@@ -4,14 +4,10 @@ using Microsoft.AspNetCore.Builder;
 namespace Partage.Tests.Outils;
 
 /// <summary>
-/// Tests qui dépendent de l'assistant du poste présent ou absent : ils passent seuls, aucun autre test ne démarrant
-/// d'assistant pendant ce temps
+/// Le remplaçant de l'assistant du poste pour les tests qui dépendent de sa présence ou de sa version
 /// </summary>
-[CollectionDefinition(Nom, DisableParallelization = true)]
-public class AssistantPosteEssai
+public static class AssistantPosteEssai
 {
-    public const string Nom = "Assistant du poste";
-
     /// <summary>
     /// Démarre le remplaçant de l'assistant sur le premier port libre de ceux que le client parcourt ; une version
     /// donnée remplace celle qu'attend le serveur

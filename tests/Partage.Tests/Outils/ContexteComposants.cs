@@ -11,12 +11,17 @@ public abstract class ContexteComposants : BunitContext, IClassFixture<SocleWebF
 {
     protected SocleWebFixture SocleWeb { get; }
 
+    /// <summary>
+    /// Les menus et listes déroulantes ouverts
+    /// </summary>
+    protected IRenderedComponent<MudPopoverProvider> Popovers { get; }
+
     protected ContexteComposants(SocleWebFixture socleWeb)
     {
         SocleWeb = socleWeb;
         JSInterop.Mode = JSRuntimeMode.Loose;
         socleWeb.AjouterServices(Services);
-        Render<MudPopoverProvider>();
+        Popovers = Render<MudPopoverProvider>();
     }
 
     protected Task Connecter(string apiKey = "cle-camille-martin", string codeOrganisation = "VALFLEURI") =>
