@@ -1,12 +1,7 @@
-using System.Globalization;
 using AssistantPoste;
-using Partage.Exemple;
 using Partage.Exemple.Components;
 using Partage.Helpers.Extensions;
 using SocleWeb;
-
-// Application française : dates, nombres et textes des composants en français
-CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("fr-FR");
 
 var builder = WebApplication.CreateBuilder(args);
 // Les fichiers des bibliothèques (MudBlazor, Partage.Composants) servis depuis la compilation, quel que soit l'environnement
@@ -17,13 +12,13 @@ var urlSocleWeb = builder.Configuration.ObtenirUrlSocleWeb();
 await using var socleWeb = await SocleWebFactice.DemarrerAsync(urlSocleWeb);
 await using var assistantPoste = await AssistantPosteFactice.DemarrerAsync(builder.Configuration.GetValue("Parametres:PortAssistantPoste", 9550));
 
-builder.Services.AddRazorComponents().AddInteractiveServerComponents();
-builder.Services.AjouterServicesPartage(urlSocleWeb);
+// Les pages s'exécutent dans le navigateur (projet Client, Blazor WebAssembly), sans rendu préalable sur le serveur
+builder.Services.AddRazorComponents().AddInteractiveWebAssemblyComponents();
 
 var app = builder.Build();
 
 app.UseAntiforgery();
 app.MapStaticAssets();
-app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
+app.MapRazorComponents<App>().AddInteractiveWebAssemblyRenderMode().AddAdditionalAssemblies(typeof(Routes).Assembly);
 
 app.Run();

@@ -13,7 +13,7 @@ namespace Partage.Composants.Champs;
 public partial class RechercheDateDynamique : ComponentBase
 {
 	[Inject]
-	private ILocalStorageService LocalStorage { get; set; } = null!;
+	private ISyncLocalStorageService LocalStorage { get; set; } = null!;
 
 	[Inject]
 	private ResourcesHelper ResourcesHelper { get; set; } = null!;
@@ -146,7 +146,7 @@ public partial class RechercheDateDynamique : ComponentBase
 			{
 				// On dashboards with a module name, storage wins over any ConfigDate passed in; a
 				// missing entry gives a fresh configuration, not the parameter.
-				ConfigDate = await LocalStorage.GetItemAsync<RechercheConfigurationDate>(cle) ??
+				ConfigDate = LocalStorage.GetItem<RechercheConfigurationDate>(cle) ??
 							 new();
 			}
 			else if (ConfigDate == null)

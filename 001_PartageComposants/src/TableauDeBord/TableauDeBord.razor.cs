@@ -30,7 +30,7 @@ public class TableauDeBord : ComponentBase
 {
     [Inject] protected IState<AuthentificationState> AuthentificationState { get; set; } = null!;
     [Inject] protected NavigationManager Navigation { get; set; } = null!;
-    [Inject] private ILocalStorageService LocalStorage { get; set; } = null!;
+    [Inject] private ISyncLocalStorageService LocalStorage { get; set; } = null!;
     [Inject] private IBrowserViewportService ResizeService { get; set; } = null!;
     [Inject] private HttpClient HttpClient { get; set; } = null!;
     [Inject] private ResourcesHelper ResourcesHelper { get; set; } = null!;
@@ -160,7 +160,7 @@ public class TableauDeBord : ComponentBase
     {
         // Restores the last date filter of this module; when nothing is stored the default is a
         // dynamic range of 7 days.
-        RechercheDate = await LocalStorage.GetItemAsync<RechercheConfigurationDate>(CleLocalStorageTableauDeBordRechercheDate());
+        RechercheDate = LocalStorage.GetItem<RechercheConfigurationDate>(CleLocalStorageTableauDeBordRechercheDate());
         if (RechercheDate == null) RechercheDate = new RechercheConfigurationDate { Code = CodeDate.Dynamique, Type = TypeDateDynamique.Jours, Duree = 7 };
 
         await ChargerStatistiques();
@@ -178,7 +178,7 @@ public class TableauDeBord : ComponentBase
     private async Task ChargerStatistiques()
     {
         // The filter is saved on every load so the next visit restores it.
-        await LocalStorage.SetItemAsync(CleLocalStorageTableauDeBordRechercheDate(), RechercheDate);
+        LocalStorage.SetItem(CleLocalStorageTableauDeBordRechercheDate(), RechercheDate);
 
         (dateDebut, dateFin) = RechercheDate.ObtenirDates();
 
