@@ -172,10 +172,7 @@ public class BarreOutilsBase<TItem> : ComponentBase where TItem : IDossier
         // Reset after use so the flag does not carry over to the next search.
         parametresRecherche.RefreshProfils = false;
 
-        // When profiles are refreshed, the reload of profiles is relied on and records are not
-        // loaded again here.
-        if (refresh) return;
-
+        // The reload of profiles loads no records, so they are loaded here in every case.
         await Page.ChargerDossiers();
     }
 

@@ -95,8 +95,8 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
             }
 
             selection = value;
-            // Until a first ChargerProfils has finished, assigning Selection only stores the value
-            // and raises no callback, so the initial load does not fire a search.
+            // Until a first ChargerProfils has finished, and during a reload, assigning Selection
+            // only stores the value and raises no callback, so loading does not fire a search.
             if (chargerDossiers)
             {
                 // The returned task is not awaited here, because a property setter cannot await.
@@ -166,11 +166,13 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
         try
         {
             Page.Profils = await ClientProfil.ObtenirProfils(Page.IdModule, Page.Etat, false);
+            // The selection made below, or by the caller after a reload, is the one for this list:
+            // OnParametersSet leaves it as it is.
+            tempProfils = Page.Profils;
             libelle = $"{PartageResources.RechercheAvancee} : ";
             if (idProfil > 0)
             {
-                // A requested identifier that is absent makes Selection null, and the callback
-                // that follows then dereferences it.
+                // A requested identifier that is absent makes Selection null.
                 Selection = Page.Profils.FirstOrDefault(p => p.Identifiant == idProfil);
             }
             // prendre le premier profil
@@ -198,9 +200,9 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
     /// </summary>
     public Task RechargerProfils(int idProfil = -1)
     {
-        // Setting this before the reload makes the Selection assignments inside ChargerProfils
-        // raise OnSelectProfil right away.
-        chargerDossiers = true;
+        // The reload only refreshes the list: its Selection assignments raise no callback (the
+        // flag is set again once ChargerProfils ends), and the caller chooses what the page loads.
+        chargerDossiers = false;
         return ChargerProfils(false, idProfil);
     }
 
@@ -290,8 +292,8 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
             return;
         }
 
-        // This is a reference comparison, so only a new list instance resets the selection;
-        // changes made inside the same list are not detected.
+        // This is a reference comparison, so only a new list instance that ChargerProfils did not
+        // load resets the selection; changes made inside the same list are not detected.
         if (Page.Profils is not null && Page.Profils != tempProfils)
         {
             tempProfils = Page.Profils;

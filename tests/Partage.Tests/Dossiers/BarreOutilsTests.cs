@@ -25,6 +25,18 @@ public class BarreOutilsTests : ContextePageDossiers
     private void Cliquer(string texte, int dialog = 0) =>
         Dialogues.FindAll(".mud-dialog")[dialog].QuerySelectorAll("button").First(b => b.TextContent.Contains(texte)).Click();
 
+    /// <summary>
+    /// Crée dans la recherche avancée ouverte un profil du nom donné, qui devient le profil choisi
+    /// </summary>
+    private void CreerProfil(string nom)
+    {
+        Dialogues.Find("#btn-profil-nouveau").Click();
+        Dialogues.WaitForAssertion(() => Assert.Equal(2, Dialogues.FindAll(".mud-dialog").Count));
+        Dialogues.FindAll(".mud-dialog")[1].QuerySelector("input")!.Input(nom);
+        Cliquer("Valider", 1);
+        Dialogues.WaitForAssertion(() => Assert.Equal(nom, RechercheAvancee().Instance.ProfilSelectionne.Libelle));
+    }
+
     [Fact]
     public async Task Le_filtre_charge_les_dossiers_du_profil_choisi_et_son_entree_moins_2_ouvre_la_recherche_avancee()
     {
@@ -66,10 +78,7 @@ public class BarreOutilsTests : ContextePageDossiers
         await ChoisirFiltre(page, -2);
         RechercheAvancee();
 
-        Dialogues.Find("#btn-profil-nouveau").Click();
-        Dialogues.WaitForAssertion(() => Assert.Equal(2, Dialogues.FindAll(".mud-dialog").Count));
-        Dialogues.FindAll(".mud-dialog")[1].QuerySelector("input")!.Input("Mes arrêtés");
-        Cliquer("Valider", 1);
+        CreerProfil("Mes arrêtés");
         var profil = Assert.Single(await ProfilsServeur(l => l.Any(p => (string?)p["libelle"] == "Mes arrêtés")), p => (string?)p["libelle"] == "Mes arrêtés");
         bool EstLeProfil(JToken p) => p["identifiant"]!.Equals(profil["identifiant"]);
 
@@ -88,6 +97,39 @@ public class BarreOutilsTests : ContextePageDossiers
         Dialogues.WaitForAssertion(() => Assert.Equal(2, Dialogues.FindAll(".mud-dialog").Count));
         Cliquer("Oui", 1);
         Assert.DoesNotContain(await ProfilsServeur(l => !l.Any(EstLeProfil)), EstLeProfil);
+    }
+
+    [Fact]
+    public async Task Une_recherche_apres_la_creation_d_un_profil_non_enregistre_charge_la_recherche_personnelle()
+    {
+        var page = await OuvrirPage();
+        await ChoisirFiltre(page, -2);
+        CreerProfil("Stade");
+
+        Dialogues.Find("#critere-objet").Input("stade");
+        Cliquer("Rechercher");
+        Dialogues.WaitForAssertion(() => Assert.Equal(2, Dialogues.FindAll(".mud-dialog").Count));
+        Cliquer("Non", 1);
+
+        var attendus = Dossier.Exemples().Where(d => d.IdOrganisation == 1 && d.Libelle.Contains("stade")).Select(d => d.Identifiant.ToString());
+        page.WaitForAssertion(() => Assert.Equal(attendus, NumerosTableau(page)));
+        Assert.Equal(-3, page.FindComponent<SelectFiltre<Dossier>>().Instance.Selection.Identifiant);
+    }
+
+    [Fact]
+    public async Task Annuler_apres_la_creation_d_un_profil_garde_le_profil_choisi_et_ses_dossiers()
+    {
+        var page = await OuvrirPage();
+        await ChoisirFiltre(page, 1);
+        await ChoisirFiltre(page, -2);
+        CreerProfil("Brouillon");
+
+        Cliquer("Annuler");
+
+        page.WaitForAssertion(() => Assert.Contains(page.Instance.Profils, p => p.Libelle == "Brouillon"));
+        page.WaitForAssertion(() => Assert.Equal(1, page.FindComponent<SelectFiltre<Dossier>>().Instance.Selection.Identifiant));
+        page.WaitForState(() => !page.Instance.Chargement);
+        Assert.All(page.Instance.Dossiers, d => Assert.True(d.Urgent));
     }
 
     [Fact]
