@@ -255,6 +255,7 @@ public class BarreOutilsBase<TItem> : ComponentBase where TItem : IDossier
 
                 .barre-outils {
                     justify-content: space-between;
+                    flex-wrap: wrap;
                 }
             </style>
             """);
