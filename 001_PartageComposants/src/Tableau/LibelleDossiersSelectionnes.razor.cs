@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.JSInterop;
 using MudBlazor;
 using Partage.Composants.Helpers;
 using Partage.Composants.Modeles;
@@ -17,16 +18,29 @@ namespace Partage.Composants.Tableau
         [Inject] private ResourcesHelper ResourcesHelper { get; set; }
         [CascadingParameter] public PageBase<TItem> Page { get; set; }
         [Parameter] public bool IsMobile { get; set; }
+        [Inject] private IJSRuntime JsRuntime { get; set; }
 
         private string libelle;
         /// <summary>
-        /// The label is computed only here, not during rendering. It stays null until a caller runs
-        /// Actualiser after the selection or the grid changes.
+        /// The label is computed here, after the selection or the grid changes, and once when it is
+        /// first shown, which can come after the grid's last action (MudHidden waits for the size).
         /// </summary>
         public void Actualiser()
         {
             libelle = GetLibelleDossiersSelectionnes();
             StateHasChanged();
+        }
+
+        protected override void OnInitialized() => libelle = GetLibelleDossiersSelectionnes();
+
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            // Shown after the grid's last action, the label moves itself into the grid's footer, as
+            // the table does after each action.
+            if (firstRender && !IsMobile)
+            {
+                await JsRuntime.InvokeAsync<bool>("injectComposantLibelleSelectionneDataGrid");
+            }
         }
 
         private string GetLibelleDossiersSelectionnes()

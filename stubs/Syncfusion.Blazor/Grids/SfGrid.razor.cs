@@ -62,6 +62,8 @@ public partial class SfGrid<TValue> : IGrilleParente, IDisposable
     private GridColumn colonneTri;
     private bool triDescendant;
     private bool detruite;
+    /// <summary>The DataSource the last action events were raised for.</summary>
+    private IEnumerable<TValue> sourceAffichee;
 
     private static readonly ConcurrentDictionary<(Type, string), PropertyInfo> proprietes = new();
     private static readonly IComparer<object> comparateur = Comparer<object>.Create(ComparerValeurs);
@@ -106,6 +108,7 @@ public partial class SfGrid<TValue> : IGrilleParente, IDisposable
 
     private async Task ExecuterActionAsync(Action changement)
     {
+        sourceAffichee = DataSource;
         if (evenements != null)
         {
             await evenements.OnActionBegin.InvokeAsync(new ActionEventArgs<TValue>());
@@ -287,8 +290,16 @@ public partial class SfGrid<TValue> : IGrilleParente, IDisposable
     {
         if (!firstRender)
         {
+            // As in the real grid, the rows of a new DataSource are followed by the action events.
+            if (!ReferenceEquals(DataSource, sourceAffichee) && evenements != null)
+            {
+                sourceAffichee = DataSource;
+                await evenements.OnActionBegin.InvokeAsync(new ActionEventArgs<TValue>());
+                await evenements.OnActionComplete.InvokeAsync(new ActionEventArgs<TValue>());
+            }
             return;
         }
+        sourceAffichee = DataSource;
         if (PersistanceActive)
         {
             try
