@@ -67,9 +67,8 @@ namespace Partage.Composants.Tableau
                                 ligne.AddComponentParameter(18, "Color", Color.Primary);
                                 ligne.AddAttribute(19, "aria-label", colonne.HeaderText);
                                 ligne.AddComponentParameter(20, "Value", colonne.Visible);
-                                // The checkbox writes straight into the GridColumn objects the
-                                // caller passed, so the change is already applied to those objects
-                                // before Validate; Cancel does not undo earlier ticks.
+                                // The checkbox writes into the GridColumn objects the caller
+                                // passed; SelectionColonnes passes copies of the grid's columns.
                                 ligne.AddComponentParameter(21, "ValueChanged", EventCallback.Factory.Create<bool>(this, valeur => colonne.Visible = valeur));
                                 ligne.CloseComponent();
                             }));

@@ -38,7 +38,8 @@ namespace Partage.Composants.Tableau
         public async Task OpenDialogSelectionColonne()
         {            
             var parameters = new DialogParameters();
-            parameters.Add("Colonnes", DefaultGrid.Columns);
+            // The dialog ticks copies, so Annuler leaves the grid's columns as they were.
+            parameters.Add("Colonnes", DefaultGrid.Columns.Select(c => new GridColumn { HeaderText = c.HeaderText, Visible = c.Visible }).ToList());
 
             if (Ui.IsSmallerThanMd())
                 dialogOptions.MaxWidth = MaxWidth.Small;

@@ -92,6 +92,20 @@ public class ListeTableauTests : ContextePageDossiers
     }
 
     [Fact]
+    public async Task Annuler_le_choix_des_colonnes_laisse_les_colonnes_du_tableau_comme_elles_etaient()
+    {
+        var page = await OuvrirPage();
+        page.FindAll("button").First(b => b.TextContent.Contains("Colonnes")).Click();
+        Dialogues.WaitForElement(".mud-dialog");
+
+        Dialogues.FindComponents<MudCheckBox<bool>>().Single(c => c.Instance.Label == "État").Find("input").Change(false);
+        Dialogues.FindAll("button").First(b => b.TextContent.Contains("Annuler")).Click();
+
+        Dialogues.WaitForAssertion(() => Assert.Empty(Dialogues.FindAll(".mud-dialog")));
+        Assert.True(page.Instance.TableauDossiers.DefaultGrid.Columns.Single(c => c.HeaderText == "État").Visible);
+    }
+
+    [Fact]
     public async Task Le_plein_ecran_ouvre_le_dossier_montre_dans_le_dialog_qui_passe_au_suivant_au_precedent_et_se_ferme()
     {
         var page = await OuvrirListe();
