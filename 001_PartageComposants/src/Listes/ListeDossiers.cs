@@ -84,14 +84,16 @@ namespace Partage.Composants.Listes
             if (!e.ShiftKey)
                 return false;
 
-            // The anchor is the first selected item in list order, not the last one clicked.
-            var dossierFocus = Dossiers.FirstOrDefault(d => d.Selectionne);
+            // Positions are taken in the order shown (search, filters and sort). The anchor is the
+            // first selected item in that order, not the last one clicked.
+            var dossiersAffiches = Liste.DossiersFiltres;
+            var dossierFocus = dossiersAffiches.FirstOrDefault(d => d.Selectionne);
             if (dossierFocus == null)
                 return true;
 
-            var indexDossierFocus = Dossiers.IndexOf(dossierFocus);
+            var indexDossierFocus = dossiersAffiches.IndexOf(dossierFocus);
 
-            var indexDossierCible = Dossiers.IndexOf(dossier);
+            var indexDossierCible = dossiersAffiches.IndexOf(dossier);
 
             // Puts the bounds in ascending order; for example, anchor 5 and target 2 select
             // indices 2 to 5.
@@ -99,7 +101,7 @@ namespace Partage.Composants.Listes
                 (indexDossierFocus, indexDossierCible) = (indexDossierCible, indexDossierFocus);
             for (var i = indexDossierFocus; i <= indexDossierCible; i++)
             {
-                var unDossier = Dossiers[i];
+                var unDossier = dossiersAffiches[i];
                 unDossier.Selectionne = true;
             }
 

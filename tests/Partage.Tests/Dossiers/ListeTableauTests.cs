@@ -46,6 +46,20 @@ public class ListeTableauTests : ContextePageDossiers
     }
 
     [Fact]
+    public async Task Dans_la_liste_triee_maj_clic_selectionne_l_intervalle_dans_l_ordre_affiche()
+    {
+        var page = await OuvrirListe();
+        ChoisirMenu(page, "Trier", "alphabétique croissant");
+        var tries = page.Instance.Dossiers.OrderBy(d => d.Libelle, StringComparer.CurrentCultureIgnoreCase).Select(d => d.Identifiant).ToList();
+        page.WaitForAssertion(() => Assert.Equal($"dossier-{tries[0]}", page.FindAll(".ligne-dossier")[0].Id));
+
+        page.Find($"#dossier-{tries[1]} input").Change(true);
+        Ligne(page, tries[3]).Click(new MouseEventArgs { ShiftKey = true });
+
+        Assert.Equal(tries[1..4].Order(), page.Instance.Dossiers.Where(d => d.Selectionne).Select(d => d.Identifiant).Order());
+    }
+
+    [Fact]
     public async Task La_liste_pagine_selon_la_taille_choisie_trie_et_montre_a_cote_le_premier_dossier_de_la_page()
     {
         var page = await OuvrirListe();
