@@ -56,9 +56,9 @@ public static class Ui
     public static bool EstMobile() => taille.Width < (int)Breakpoint.S;
 
     /// <summary>
-    /// Tablette : de <see cref="Breakpoint.S"/> à <see cref="Breakpoint.Md"/>
+    /// Tablette : de <see cref="Breakpoint.S"/> à <see cref="Breakpoint.Lg"/>, tablettes haute définition comprises
     /// </summary>
-    public static bool EstTablette => !EstMobile() && IsSmallerThanMd();
+    public static bool EstTablette => !EstMobile() && IsSmallerThanLg();
 
     /// <summary>
     /// Tablette haute définition : de <see cref="Breakpoint.Md"/> à <see cref="Breakpoint.Lg"/>

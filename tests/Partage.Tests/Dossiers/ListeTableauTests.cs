@@ -141,4 +141,15 @@ public class ListeTableauTests : ContextePageDossiers
         Dialogues.WaitForAssertion(() => Assert.Empty(Dialogues.FindAll(".mud-dialog")));
         Assert.False(dossiers[1].Selectionne);
     }
+
+    [Fact]
+    public async Task Sur_une_tablette_haute_definition_le_dialog_du_dossier_montre_ses_fleches_et_sa_position()
+    {
+        var page = await OuvrirPage(largeur: 1100);
+
+        page.FindAll("tbody tr.e-row")[1].QuerySelectorAll(".row-openable")[1].Click();
+
+        Dialogues.WaitForAssertion(() => Assert.Contains($"Dossier 2 sur {page.Instance.Dossiers.Count}", Dialogues.Markup));
+        Assert.NotNull(Dialogues.Find("#fleche-suivant"));
+    }
 }
