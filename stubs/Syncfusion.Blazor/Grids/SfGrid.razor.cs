@@ -81,7 +81,8 @@ public partial class SfGrid<TValue> : IGrilleParente, IDisposable
         pageCourante = 1;
     });
 
-    public Task ClearFilteringAsync() => SearchAsync("");
+    /// <summary>Clears the column filters, which this grid does not keep; the search stays, as in the real grid.</summary>
+    public Task ClearFilteringAsync() => ExecuterActionAsync(() => { });
 
     public Task ClearSortingAsync() => ExecuterActionAsync(() => colonneTri = null);
 
