@@ -46,6 +46,20 @@ public class ListeTableauTests : ContextePageDossiers
     }
 
     [Fact]
+    public async Task Dans_la_liste_triee_maj_clic_selectionne_l_intervalle_dans_l_ordre_affiche()
+    {
+        var page = await OuvrirListe();
+        ChoisirMenu(page, "Trier", "alphabétique croissant");
+        var tries = page.Instance.Dossiers.OrderBy(d => d.Libelle, StringComparer.CurrentCultureIgnoreCase).Select(d => d.Identifiant).ToList();
+        page.WaitForAssertion(() => Assert.Equal($"dossier-{tries[0]}", page.FindAll(".ligne-dossier")[0].Id));
+
+        page.Find($"#dossier-{tries[1]} input").Change(true);
+        Ligne(page, tries[3]).Click(new MouseEventArgs { ShiftKey = true });
+
+        Assert.Equal(tries[1..4].Order(), page.Instance.Dossiers.Where(d => d.Selectionne).Select(d => d.Identifiant).Order());
+    }
+
+    [Fact]
     public async Task La_liste_pagine_selon_la_taille_choisie_trie_et_montre_a_cote_le_premier_dossier_de_la_page()
     {
         var page = await OuvrirListe();
@@ -92,6 +106,20 @@ public class ListeTableauTests : ContextePageDossiers
     }
 
     [Fact]
+    public async Task Annuler_le_choix_des_colonnes_laisse_les_colonnes_du_tableau_comme_elles_etaient()
+    {
+        var page = await OuvrirPage();
+        page.FindAll("button").First(b => b.TextContent.Contains("Colonnes")).Click();
+        Dialogues.WaitForElement(".mud-dialog");
+
+        Dialogues.FindComponents<MudCheckBox<bool>>().Single(c => c.Instance.Label == "État").Find("input").Change(false);
+        Dialogues.FindAll("button").First(b => b.TextContent.Contains("Annuler")).Click();
+
+        Dialogues.WaitForAssertion(() => Assert.Empty(Dialogues.FindAll(".mud-dialog")));
+        Assert.True(page.Instance.TableauDossiers.DefaultGrid.Columns.Single(c => c.HeaderText == "État").Visible);
+    }
+
+    [Fact]
     public async Task Le_plein_ecran_ouvre_le_dossier_montre_dans_le_dialog_qui_passe_au_suivant_au_precedent_et_se_ferme()
     {
         var page = await OuvrirListe();
@@ -112,5 +140,16 @@ public class ListeTableauTests : ContextePageDossiers
         Dialogues.Find("button[aria-label=close]").Click();
         Dialogues.WaitForAssertion(() => Assert.Empty(Dialogues.FindAll(".mud-dialog")));
         Assert.False(dossiers[1].Selectionne);
+    }
+
+    [Fact]
+    public async Task Sur_une_tablette_haute_definition_le_dialog_du_dossier_montre_ses_fleches_et_sa_position()
+    {
+        var page = await OuvrirPage(largeur: 1100);
+
+        page.FindAll("tbody tr.e-row")[1].QuerySelectorAll(".row-openable")[1].Click();
+
+        Dialogues.WaitForAssertion(() => Assert.Contains($"Dossier 2 sur {page.Instance.Dossiers.Count}", Dialogues.Markup));
+        Assert.NotNull(Dialogues.Find("#fleche-suivant"));
     }
 }
