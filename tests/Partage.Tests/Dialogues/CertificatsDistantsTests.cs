@@ -9,8 +9,6 @@ namespace Partage.Tests.Dialogues;
 
 public class CertificatsDistantsTests : ContexteDialogues
 {
-    private const string CertificatServeur = "Certificat d'essai de Camille Martin";
-
     public CertificatsDistantsTests(SocleWebFixture socleWeb) : base(socleWeb)
     {
     }

@@ -10,8 +10,6 @@ namespace Partage.Tests.Dialogues;
 
 public class CertificatsTests : ContexteDialogues
 {
-    private const string CertificatServeur = "Certificat d'essai de Camille Martin";
-
     public CertificatsTests(SocleWebFixture socleWeb) : base(socleWeb)
     {
     }

@@ -16,6 +16,11 @@ public abstract class ContexteDialogues : ContexteComposants
 
     protected IRenderedComponent<MudSnackbarProvider> Notifications { get; }
 
+    /// <summary>
+    /// Le certificat que l'utilisateur connecté garde sur le socle web
+    /// </summary>
+    protected const string CertificatServeur = "Certificat d'essai de Camille Martin";
+
     protected IDialogService DialogService => Services.GetRequiredService<IDialogService>();
 
     protected ContexteDialogues(SocleWebFixture socleWeb) : base(socleWeb)
