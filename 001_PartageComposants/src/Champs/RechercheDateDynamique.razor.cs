@@ -155,10 +155,10 @@ public partial class RechercheDateDynamique : ComponentBase
 			}
 		}
 
-		// Both bounds fall back to now when unset, so the range always has two dates before the
-		// picker renders.
-		DateTime?	dateDebut = ConfigDate!.DateDebut ?? DateTime.Now;
-		DateTime	dateFin = ConfigDate.DateFin ?? DateTime.Today;
+		// An unset start falls back to today and an unset end to now, as in ObtenirDates, so the
+		// range always has two dates before the picker renders.
+		DateTime?	dateDebut = ConfigDate!.DateDebut ?? DateTime.Today;
+		DateTime	dateFin = ConfigDate.DateFin ?? DateTime.Now;
 
 		// on doit appliquer les datedébut et datefin avant de charger
 		IntervalleDate = new(dateDebut, dateFin);

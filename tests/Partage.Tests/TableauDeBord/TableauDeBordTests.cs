@@ -78,6 +78,19 @@ public class TableauDeBordTests : ContexteTableauDeBord
     }
 
     [Fact]
+    public async Task Une_periode_laissee_par_defaut_va_de_minuit_a_maintenant()
+    {
+        var cut = await Afficher("cle-camille-martin");
+
+        var configuration = cut.FindComponents<MudSelect<string>>().Single(s => s.Instance.Label == "Configuration de la recherche");
+        await cut.InvokeAsync(() => configuration.Instance.ValueChanged.InvokeAsync("Période"));
+        cut.Find(".icon-recherche-date").Click();
+
+        var aujourdhui = DateTime.Today;
+        cut.WaitForAssertion(() => Assert.StartsWith($$"""{"Code":1,"DateDebut":"{{aujourdhui:yyyy-MM-ddTHH:mm:sszzz}}","DateFin":"{{aujourdhui:yyyy-MM-dd}}T""", DernierFiltreGarde()));
+    }
+
+    [Fact]
     public async Task Un_bloc_s_affiche_en_diagramme_selon_l_option_de_l_utilisateur_avec_le_libelle_du_module()
     {
         var autreSession = await SocleWeb.Connecter("cle-julien-bernard");
