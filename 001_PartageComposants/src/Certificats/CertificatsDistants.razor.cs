@@ -73,7 +73,7 @@ namespace Partage.Composants.Certificats
 
         /// <summary>
         /// Drives the disabled state of the delete button and is refreshed on every row selection
-        /// or deselection.
+        /// or deselection and after a delete.
         /// </summary>
         private int selectedRows = 0;
 
@@ -110,7 +110,8 @@ namespace Partage.Composants.Certificats
 
             StateHasChanged();
             // The grid is refreshed after the list changes so it shows the current rows.
-            DefaultGrid.Refresh();
+            await DefaultGrid.Refresh();
+            selectedRows = DefaultGrid.SelectedRecords.Count;
         }
 
 

@@ -45,6 +45,7 @@ public class CertificatsDistantsTests : ContexteDialogues
         composant.FindAll("button").Single(b => b.TextContent.Contains("Supprimer")).Click();
         Cliquer("Oui");
         composant.WaitForAssertion(() => Assert.Equal([CertificatServeur], Noms(composant)));
+        composant.WaitForAssertion(() => Assert.True(composant.FindAll("button").Single(b => b.TextContent.Contains("Supprimer")).HasAttribute("disabled")));
         var surLeServeur = JsonConvert.DeserializeObject<List<Certificat>>(await SocleWeb.CreerClient().GetStringAsync("api/certificats/1"))!;
         Assert.Equal([CertificatServeur], surLeServeur.Select(c => c.NomConvivial));
     }
