@@ -548,7 +548,7 @@ namespace Partage.Composants
                     // Chargement des profils de recherche
                     await BarreOutilsBase.SelectFiltre.ChargerProfils(true);
 
-                    // Par défaut la première recherche prédéfinie
+                    // Par défaut la première recherche (prioritaires puis prédéfinies)
                     RechercheAvanceeBase = Profils.FirstOrDefault(p => p.Identifiant > 0)?.Recherche ?? Profils.FirstOrDefault()?.Recherche;
                 }
 

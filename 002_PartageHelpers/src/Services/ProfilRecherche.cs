@@ -97,7 +97,7 @@ namespace Partage.Helpers.Services
             var retour = JsonConvert.DeserializeObject<RetourApi<List<Modeles.ProfilRecherche>?>>(json);
             var profils = retour != null ? retour.Payload : new List<Modeles.ProfilRecherche>();
 
-            profils = profils!.OrderByDescending(p => p.Prioritaire).OrderByDescending(p => p.Predefini).ToList();
+            profils = profils!.OrderByDescending(p => p.Prioritaire).ThenByDescending(p => p.Predefini).ToList();
 
             if (!profils.Any())
             {

@@ -137,6 +137,7 @@ public class BarreOutilsTests : ContextePageDossiers
     {
         // Un autre utilisateur, qui garde la vue liste sans la donner aux autres tests
         var page = await OuvrirPage("cle-julien-bernard");
+        await ChoisirFiltre(page, 2);
 
         page.Find(".barre-outils-recherche input").Input("jardins");
 

@@ -31,6 +31,7 @@ public class ListeTableauTests : ContextePageDossiers
     public async Task Dans_la_liste_ctrl_clic_copie_le_numero_maj_clic_selectionne_l_intervalle_et_tout_selectionner_compte_tout()
     {
         var page = await OuvrirListe();
+        await ChoisirFiltre(page, 2);
 
         Ligne(page, 1002).Click(new MouseEventArgs { CtrlKey = true });
         Assert.Equal("1002", JSInterop.VerifyInvoke("writeToClipboard").Arguments[0]);

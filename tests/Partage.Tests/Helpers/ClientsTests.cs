@@ -29,8 +29,8 @@ public class ClientsTests : IClassFixture<SocleWebFixture>
 
         var profils = await client.ObtenirProfils(1, 2);
 
-        // Prédéfinis d'abord ; la recherche personnalisée (-2) en tête, la recherche avancée (-3) cachée à la fin
-        Assert.Equal(new[] { -2, 2, 1, -3 }, profils.Select(p => p.Identifiant));
+        // Prioritaires d'abord, puis prédéfinis ; la recherche personnalisée (-2) en tête, la recherche avancée (-3) cachée à la fin
+        Assert.Equal(new[] { -2, 1, 2, -3 }, profils.Select(p => p.Identifiant));
         Assert.Equal(PartageHelpersResources.SelectFiltreEffectuerRecherchePersonnalisee, profils[0].Libelle);
         Assert.True(profils[^1].IsHidden);
         Assert.True(client.IsCache(1, 2));

@@ -42,7 +42,7 @@ public class Dossier : IDossier
         {
             new() { Identifiant = 1001, Nature = "Délibération", Libelle = "Délibération sur le budget primitif", Etat = 2, Urgent = true, DateCreation = DateTime.Today },
             new() { Identifiant = 1002, Nature = "Arrêté", Libelle = "Arrêté de voirie rue des Lilas", Etat = 3, DateCreation = DateTime.Today.AddDays(-1) },
-            new() { Identifiant = 1003, Nature = "Convention", Libelle = "Convention de mutualisation des services", Etat = 2, IdOrganisation = 2, DateCreation = DateTime.Today.AddDays(-2) },
+            new() { Identifiant = 1003, Nature = "Convention", Libelle = "Convention de mutualisation des services", Etat = 2, Urgent = true, IdOrganisation = 2, DateCreation = DateTime.Today.AddDays(-2) },
         };
         string[] natures = ["Délibération", "Arrêté", "Convention", "Contrat", "Courrier"];
         string[] objets = ["du marché de Noël", "de l'école Jules Ferry", "du stade municipal", "de la médiathèque", "des jardins partagés", "du cimetière", "de la salle des fêtes"];
