@@ -14,7 +14,7 @@ public class Avatar
 {
     private readonly IState<AuthentificationState> authentificationState;
     private readonly IConfiguration configuration;
-    private readonly Dictionary<string, string> avatarsParam = new();
+    private readonly Dictionary<(string, bool), string> avatarsParam = new();
 
     public Avatar(IConfiguration configuration, IState<AuthentificationState> authentificationState)
     {
@@ -53,7 +53,7 @@ public class Avatar
             return string.Empty;
         }
 
-        var param = $"texte={texte}";
+        var param = $"texte={Uri.EscapeDataString(texte)}";
 
         return ObtenirUrlBase(param);
     }
@@ -84,9 +84,9 @@ public class Avatar
         }
 
         // On vérifie s'il y a déjà l'url en mémoire
-        if (avatarsParam.ContainsKey(param))
+        if (avatarsParam.ContainsKey((param, tailleLimite)))
         {
-            return avatarsParam[param];
+            return avatarsParam[(param, tailleLimite)];
         }
         
         // Si on doit limiter la taile de l'avatar généré
@@ -99,8 +99,8 @@ public class Avatar
         // On obtient l'url
         var urlAvatar = configuration.ObtenirUrlAbsolue($"Avatar/Image?{param}{parametreTailleLimite}&session={authentificationState.Value.Authentification.ApiKey}");
 
-        // On ajoute l'image en mémoire (On hash sur base du param)
-        avatarsParam.Add(param, urlAvatar);
+        // On ajoute l'image en mémoire (clé : le param et la limite de taille)
+        avatarsParam.Add((param, tailleLimite), urlAvatar);
         return urlAvatar;
     }
 }

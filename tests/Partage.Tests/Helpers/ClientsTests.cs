@@ -1,5 +1,6 @@
 using System.Security.Cryptography;
 using System.Text;
+using System.Web;
 using Microsoft.Extensions.DependencyInjection;
 using Module.Core;
 using Partage.Helpers;
@@ -132,5 +133,15 @@ public class ClientsTests : IClassFixture<SocleWebFixture>
         Assert.Same(url, avatar.ObtenirUrl(1));
         Assert.Contains("texte=N A", avatar.ObtenirUrl(0));
         Assert.Equal(string.Empty, avatar.ObtenirUrl(""));
+    }
+
+    [Fact]
+    public async Task Avatar_garde_une_adresse_par_taille_et_passe_le_texte_entier()
+    {
+        var avatar = (await socleWeb.Connecter()).GetRequiredService<Avatar>();
+
+        Assert.Contains("width=40", avatar.ObtenirUrl(2));
+        Assert.DoesNotContain("width=40", avatar.ObtenirUrl(2, false));
+        Assert.Equal("Recherche & Développement", HttpUtility.ParseQueryString(new Uri(avatar.ObtenirUrl("Recherche & Développement")).Query)["texte"]);
     }
 }
