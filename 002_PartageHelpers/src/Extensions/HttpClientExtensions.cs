@@ -48,6 +48,7 @@ namespace Partage.Helpers.Extensions
 
             if (!response.IsSuccessStatusCode)
             {
+                cacheSession.Supprimer(cleChargement);
                 return null;
             }
 
@@ -160,6 +161,12 @@ namespace Partage.Helpers.Extensions
 
             cacheSession.Ajouter(cleChargement, true);
             var response = await GetJsonAsync<T>(httpClient, url);
+            if (response == null)
+            {
+                cacheSession.Supprimer(cleChargement);
+                return response;
+            }
+
             cacheSession.Ajouter(url, response);
 
             return response;
@@ -191,6 +198,7 @@ namespace Partage.Helpers.Extensions
 
             if (!response.IsSuccessStatusCode)
             {
+                cacheSession.Supprimer(cleChargement);
                 return null;
             }
 

@@ -60,6 +60,20 @@ public class HttpClientExtensionsTests : IClassFixture<SocleWebFixture>
     }
 
     [Fact]
+    public async Task Un_chargement_en_echec_est_retente_a_l_appel_suivant_au_lieu_d_attendre()
+    {
+        var client = socleWeb.CreerClient();
+        var cache = new CacheSession();
+
+        for (var appel = 0; appel < 2; appel++)
+        {
+            Assert.Null(await client.GetJsonCacheAsync<List<ServiceFonction>>("api/servicesfonctions/99", cache).WaitAsync(TimeSpan.FromSeconds(5)));
+            Assert.Null(await client.GetStringCacheAsync("api/optionsweb/absente", cache).WaitAsync(TimeSpan.FromSeconds(5)));
+            Assert.Null(await client.GetBytesCacheAsync("App_Outils/WebsocketServeur/Windows/Absente.pdf", cache).WaitAsync(TimeSpan.FromSeconds(5)));
+        }
+    }
+
+    [Fact]
     public async Task UploadFile_envoie_le_fichier_sous_le_nom_de_champ_donne()
     {
         var client = socleWeb.CreerClient();
