@@ -8,8 +8,10 @@ var builder = WebApplication.CreateBuilder(args);
 builder.WebHost.UseStaticWebAssets();
 var urlSocleWeb = builder.Configuration.ObtenirUrlSocleWeb();
 
-// Remplaçants du socle web et de l'assistant du poste de travail, démarrés avec l'exemple (voir stubs/)
-await using var socleWeb = await SocleWebFactice.DemarrerAsync(urlSocleWeb);
+// Remplaçants du socle web et de l'assistant du poste de travail, démarrés avec l'exemple (voir stubs/) ; le socle web
+// connaît les dossiers d'exemple des pages
+var dossiers = Partage.Exemple.Modules.Dossiers.Dossier.Exemples().Select(d => new Dossier { Identifiant = d.Identifiant, IdOrganisation = d.IdOrganisation, Etat = d.Etat, Objet = d.Libelle });
+await using var socleWeb = await SocleWebFactice.DemarrerAsync(urlSocleWeb, dossiers: dossiers);
 await using var assistantPoste = await AssistantPosteFactice.DemarrerAsync(builder.Configuration.GetValue("Parametres:PortAssistantPoste", 9550));
 
 // Les pages s'exécutent dans le navigateur (projet Client, Blazor WebAssembly), sans rendu préalable sur le serveur

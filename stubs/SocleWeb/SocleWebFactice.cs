@@ -1,5 +1,6 @@
 // Remplaçant (stand-in) en mémoire du serveur web du produit, pour le développement et les tests : ce n'est pas le vrai serveur.
-// Une application minimale séparée, qui écoute sur l'url donnée par l'appelant et répond à partir de Donnees/donnees.json.
+// Une application minimale séparée, qui écoute sur l'url donnée par l'appelant et répond à partir de Donnees/donnees.json
+// et des dossiers que l'appelant lui donne.
 using System.Security;
 using System.Text;
 using System.Text.Json;
@@ -19,10 +20,12 @@ public static class SocleWebFactice
     /// Arrêt : await app.StopAsync() puis await app.DisposeAsync().
     /// </summary>
     /// <param name="cheminDonnees">Dossier contenant donnees.json et les fichiers servis ; par défaut Donnees/SocleWeb sous AppContext.BaseDirectory</param>
-    public static async Task<WebApplication> DemarrerAsync(string url, string? cheminDonnees = null)
+    /// <param name="dossiers">Dossiers des modules, connus de api/message</param>
+    public static async Task<WebApplication> DemarrerAsync(string url, string? cheminDonnees = null, IEnumerable<Dossier>? dossiers = null)
     {
         var dossier = cheminDonnees ?? Path.Combine(AppContext.BaseDirectory, "Donnees", "SocleWeb");
         var magasin = Magasin.Charger(dossier);
+        magasin.Dossiers.AddRange(dossiers ?? []);
 
         // Constructeur vide : ni appsettings.json ni variables d'environnement de l'hôte, donc seule l'url donnée compte
         var builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions { ContentRootPath = dossier });

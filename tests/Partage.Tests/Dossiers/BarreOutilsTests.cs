@@ -137,15 +137,14 @@ public class BarreOutilsTests : ContextePageDossiers
     {
         // Un autre utilisateur, qui garde la vue liste sans la donner aux autres tests
         var page = await OuvrirPage("cle-julien-bernard");
-        await ChoisirFiltre(page, 2);
 
         page.Find(".barre-outils-recherche input").Input("jardins");
 
-        page.WaitForAssertion(() => Assert.Equal(["1008"], NumerosTableau(page)));
+        page.WaitForAssertion(() => Assert.Equal(["1022"], NumerosTableau(page)));
         page.Find("button.bouton-vue-liste").Click();
         page.WaitForAssertion(() => Assert.Single(page.FindAll(".ligne-dossier")));
         page.Find(".barre-outils-recherche input").Input("arrete");
-        page.WaitForAssertion(() => Assert.Equal(["dossier-1002", "dossier-1005"], page.FindAll(".ligne-dossier").Select(l => l.Id)));
+        page.WaitForAssertion(() => Assert.Equal(["dossier-1010", "dossier-1025"], page.FindAll(".ligne-dossier").Select(l => l.Id)));
     }
 
     [Fact]

@@ -31,15 +31,14 @@ public class ListeTableauTests : ContextePageDossiers
     public async Task Dans_la_liste_ctrl_clic_copie_le_numero_maj_clic_selectionne_l_intervalle_et_tout_selectionner_compte_tout()
     {
         var page = await OuvrirListe();
-        await ChoisirFiltre(page, 2);
 
-        Ligne(page, 1002).Click(new MouseEventArgs { CtrlKey = true });
-        Assert.Equal("1002", JSInterop.VerifyInvoke("writeToClipboard").Arguments[0]);
-        page.WaitForAssertion(() => Assert.Contains("(numéro copié)", page.Find("#dossier-1002").TextContent));
+        Ligne(page, 1001).Click(new MouseEventArgs { CtrlKey = true });
+        Assert.Equal("1001", JSInterop.VerifyInvoke("writeToClipboard").Arguments[0]);
+        page.WaitForAssertion(() => Assert.Contains("(numéro copié)", page.Find("#dossier-1001").TextContent));
 
         page.Find("#dossier-1004 input").Change(true);
-        Ligne(page, 1007).Click(new MouseEventArgs { ShiftKey = true });
-        Assert.Equal([1004, 1005, 1006, 1007], page.Instance.Dossiers.Where(d => d.Selectionne).Select(d => d.Identifiant));
+        Ligne(page, 1013).Click(new MouseEventArgs { ShiftKey = true });
+        Assert.Equal([1004, 1007, 1010, 1013], page.Instance.Dossiers.Where(d => d.Selectionne).Select(d => d.Identifiant));
 
         page.Find(".position-liste input[type=checkbox]").Change(true);
         var nombre = page.Instance.Dossiers.Count;
@@ -141,6 +140,20 @@ public class ListeTableauTests : ContextePageDossiers
         Dialogues.Find("button[aria-label=close]").Click();
         Dialogues.WaitForAssertion(() => Assert.Empty(Dialogues.FindAll(".mud-dialog")));
         Assert.False(dossiers[1].Selectionne);
+    }
+
+    [Fact]
+    public async Task Le_dialog_du_dossier_passe_au_suivant_dans_l_ordre_du_tri_du_tableau()
+    {
+        var page = await OuvrirPage();
+        page.FindAll("th.e-sortable").First(t => t.TextContent.Contains("Objet")).Click();
+        var tries = NumerosTableau(page);
+
+        page.FindAll("tbody tr.e-row")[1].QuerySelectorAll(".row-openable")[1].Click();
+        var dialog = Dialogues.WaitForComponent<DialogVisualisation<Dossier>>();
+        Dialogues.WaitForElement("#fleche-suivant").Click();
+
+        Dialogues.WaitForAssertion(() => Assert.Equal(tries[2], dialog.Instance.DossierCourant.Identifiant.ToString()));
     }
 
     [Fact]

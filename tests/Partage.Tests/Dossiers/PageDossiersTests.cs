@@ -4,7 +4,9 @@ using Fluxor;
 using Microsoft.Extensions.DependencyInjection;
 using Partage.Composants.Champs;
 using Partage.Composants.Dialog;
+using Partage.Composants.TableauDeBord;
 using Partage.Exemple.Modules.Dossiers;
+using Partage.Exemple.Modules.TableauDeBord;
 using Partage.Tests.Outils;
 
 namespace Partage.Tests.Dossiers;
@@ -57,20 +59,20 @@ public class PageDossiersTests : ContextePageDossiers
     [Fact]
     public async Task Un_dossier_de_l_adresse_s_ouvre_dans_le_dialog_de_visualisation()
     {
-        await OuvrirPage(parametres: p => p.Add(c => c.IdentifiantDossier, 1001));
+        await OuvrirPage(parametres: p => p.Add(c => c.IdentifiantDossier, 1013));
 
-        Dialogues.WaitForAssertion(() => Assert.Equal(1001, Dialogues.FindComponent<DialogVisualisation<Dossier>>().Instance.DossierCourant.Identifiant));
+        Dialogues.WaitForAssertion(() => Assert.Equal(1013, Dialogues.FindComponent<DialogVisualisation<Dossier>>().Instance.DossierCourant.Identifiant));
         Assert.Equal("parapheur", JSInterop.VerifyInvoke("ChangeUrl").Arguments[0]);
     }
 
     [Fact]
     public async Task Un_dossier_d_une_autre_organisation_connecte_l_utilisateur_a_celle_ci_avant_de_s_ouvrir()
     {
-        var page = await OuvrirPage(parametres: p => p.Add(c => c.IdentifiantDossier, 1003));
+        var page = await OuvrirPage(parametres: p => p.Add(c => c.IdentifiantDossier, 1016));
 
         Assert.Equal(2, Services.GetRequiredService<IState<AuthentificationState>>().Value.Authentification.Organisation.Identifiant);
         Assert.All(page.Instance.Dossiers, d => Assert.Equal(2, d.IdOrganisation));
-        Dialogues.WaitForAssertion(() => Assert.Equal(1003, Dialogues.FindComponent<DialogVisualisation<Dossier>>().Instance.DossierCourant.Identifiant));
+        Dialogues.WaitForAssertion(() => Assert.Equal(1016, Dialogues.FindComponent<DialogVisualisation<Dossier>>().Instance.DossierCourant.Identifiant));
     }
 
     [Fact]
@@ -87,5 +89,25 @@ public class PageDossiersTests : ContextePageDossiers
         Assert.NotEmpty(attendus);
         page.WaitForAssertion(() => Assert.Equal(attendus, NumerosTableau(page)));
         Assert.Equal(-3, page.FindComponent<SelectFiltre<Dossier>>().Instance.Selection.Identifiant);
+    }
+
+    [Fact]
+    public async Task Chaque_ligne_et_pastille_du_tableau_de_bord_mene_a_une_page_qui_liste_son_nombre()
+    {
+        await Connecter("cle-camille-martin");
+        var tableauDeBord = Render<TableauDeBordExemple>(p => p.Add(c => c.NomModule, "Parapheur"));
+        tableauDeBord.WaitForAssertion(() => Assert.Equal(4, tableauDeBord.FindAll(".dashboard-drop-zone .bloc").Count));
+        // Les lignes des blocs montrent leur nombre dans une pastille, comme le bloc À traiter
+        var liens = tableauDeBord.FindComponents<ChipNombreLigneBloc>().Where(c => c.Instance.Href != null)
+            .Select(c => (c.Instance.Href, c.Instance.Nombre)).ToList();
+        Assert.Equal(6, liens.Count);
+
+        foreach (var (href, nombre) in liens)
+        {
+            var adresse = System.Web.HttpUtility.ParseQueryString(href![href.IndexOf('?')..]);
+            var page = await OuvrirPage(parametres: p => p.Add(c => c.Etats, adresse["Etats"]).Add(c => c.NatureSuivi, adresse["NatureSuivi"])
+                .Add(c => c.DateDebut, adresse["DateDebut"]).Add(c => c.DateFin, adresse["DateFin"]));
+            page.WaitForAssertion(() => Assert.Equal(nombre, NumerosTableau(page).Count));
+        }
     }
 }

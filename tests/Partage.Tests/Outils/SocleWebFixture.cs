@@ -9,7 +9,7 @@ using SocleWeb;
 namespace Partage.Tests.Outils;
 
 /// <summary>
-/// Le remplaçant du socle web démarré sur un port libre, et les services d'une session comme l'exemple les enregistre
+/// Le remplaçant du socle web démarré sur un port libre avec les dossiers d'exemple comme l'exemple le démarre, et les services d'une session comme l'exemple les enregistre
 /// </summary>
 public sealed class SocleWebFixture : IAsyncLifetime
 {
@@ -19,7 +19,8 @@ public sealed class SocleWebFixture : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        socleWeb = await SocleWebFactice.DemarrerAsync("http://127.0.0.1:0");
+        socleWeb = await SocleWebFactice.DemarrerAsync("http://127.0.0.1:0", dossiers: Partage.Exemple.Modules.Dossiers.Dossier.Exemples()
+            .Select(d => new Dossier { Identifiant = d.Identifiant, IdOrganisation = d.IdOrganisation, Etat = d.Etat, Objet = d.Libelle }));
         Url = socleWeb.Urls.First() + "/";
     }
 

@@ -23,8 +23,8 @@ public class TableauDeBordTests : ContexteTableauDeBord
         Assert.Equal(["Dossiers par état", "Dossiers par nature", "Urgence", "À traiter"], Titres(cut));
         Assert.Equal(2, cut.FindAll(".line-1 .dashboard-drop-zone").Count);
         Assert.Equal(2, cut.FindAll(".line-2 .dashboard-drop-zone").Count);
-        Assert.Equal("Dossiers par état À signer 2 À viser 1 Signé 1 Refusé 1", Texte(cut, "Dossiers par état"));
-        Assert.Equal("Urgence Urgents 1 Non urgents 4", Texte(cut, "Urgence"));
+        Assert.Equal("Dossiers par état À signer 2 À viser 2", Texte(cut, "Dossiers par état"));
+        Assert.Equal("Urgence Urgents 2 Non urgents 2", Texte(cut, "Urgence"));
     }
 
     [Fact]
@@ -48,7 +48,7 @@ public class TableauDeBordTests : ContexteTableauDeBord
     public async Task Le_filtre_garde_pour_le_module_est_repris_puis_change_et_garde_a_la_recherche()
     {
         var cut = await Afficher("cle-camille-martin", """{"Code":0,"Duree":14,"Type":1}""");
-        Assert.Equal("Dossiers par état À signer 3 À viser 2 Signé 2 Refusé 2", Texte(cut, "Dossiers par état"));
+        Assert.Equal("Dossiers par état À signer 2 À viser 2 Signé 1 Refusé 1", Texte(cut, "Dossiers par état"));
 
         var temporalite = cut.FindComponents<MudSelect<string>>().Single(s => s.Instance.Label == "Temporalité");
         Assert.Equal("Jours", temporalite.Instance.Value);
@@ -56,7 +56,7 @@ public class TableauDeBordTests : ContexteTableauDeBord
         cut.FindComponent<MudNumericField<int?>>().Find("input").Change("1");
         cut.Find(".icon-recherche-date").Click();
 
-        cut.WaitForAssertion(() => Assert.Equal("Dossiers par état À signer 2 À viser 1 Signé 1 Refusé 1", Texte(cut, "Dossiers par état")));
+        cut.WaitForAssertion(() => Assert.Equal("Dossiers par état À signer 2 À viser 2", Texte(cut, "Dossiers par état")));
         Assert.Equal("""{"Code":0,"DateDebut":null,"DateFin":null,"Duree":1,"Type":2}""", DernierFiltreGarde());
         Assert.Equal("Durée : les 1 dernières semaines", cut.FindComponent<MudNumericField<int?>>().Instance.Label);
     }
@@ -102,8 +102,8 @@ public class TableauDeBordTests : ContexteTableauDeBord
 
         var nature = cut.FindComponents<Bloc>().Single(b => b.Instance.Titre == "Dossiers par nature");
         var diagramme = nature.FindComponent<Diagramme>().Instance;
-        Assert.Equal(["Courrier : 1", "Arrêté : 2", "Délibération : 2"], diagramme.InputLabels);
-        Assert.Equal([1d, 2d, 2d], diagramme.InputData);
+        Assert.Equal(["Délibération : 2", "Arrêté : 2"], diagramme.InputLabels);
+        Assert.Equal([2d, 2d], diagramme.InputData);
         Assert.Empty(nature.FindComponents<LigneBloc>());
         Assert.Empty(cut.FindComponents<Bloc>().Single(b => b.Instance.Titre == "Dossiers par état").FindComponents<Diagramme>());
     }
@@ -114,9 +114,10 @@ public class TableauDeBordTests : ContexteTableauDeBord
         var cut = await Afficher("cle-camille-martin");
         var pastilles = cut.FindComponents<Bloc>().Single(b => b.Instance.Titre == "À traiter").FindComponents<ChipNombreLigneBloc>();
 
-        Assert.Equal("dossiers?Etats=%C3%80%20signer", pastilles[1].Find("a").GetAttribute("href"));
+        Assert.Equal($"dossiers?Etats=%C3%80%20signer&DateDebut={DateTime.Today.AddDays(-7):yyyy-MM-dd}&DateFin={DateTime.Today:yyyy-MM-dd}",
+            pastilles[1].Find("a").GetAttribute("href"));
         pastilles[0].Find(".mud-link").Click();
 
-        Assert.Equal("1 dossier(s) urgent(s) à signer", Services.GetRequiredService<ISnackbar>().ShownSnackbars.Single().Message);
+        Assert.Equal("2 dossier(s) urgent(s) à signer", Services.GetRequiredService<ISnackbar>().ShownSnackbars.Single().Message);
     }
 }

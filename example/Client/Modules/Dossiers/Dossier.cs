@@ -10,7 +10,7 @@ public class Dossier : IDossier
     /// <summary>
     /// Libellés des états des dossiers du parapheur
     /// </summary>
-    public static readonly Dictionary<int, string> LibellesEtats = new() { [2] = "À signer", [3] = "À viser", [4] = "Signé" };
+    public static readonly Dictionary<int, string> LibellesEtats = new() { [2] = "À signer", [3] = "À viser", [4] = "Signé", [5] = "Refusé" };
 
     public int Identifiant { get; set; }
 
@@ -34,7 +34,8 @@ public class Dossier : IDossier
     public int IdOrganisation { get; set; } = 1;
 
     /// <summary>
-    /// Les dossiers d'exemple des deux organisations : 1001 à 1003 comme sur le socle web (api/message), puis d'autres
+    /// Les dossiers d'exemple des deux organisations, seuls dossiers de l'exemple : la page les liste, le tableau de bord
+    /// les compte et l'hôte les donne au remplaçant du socle web (api/message)
     /// </summary>
     public static List<Dossier> Exemples()
     {
@@ -53,9 +54,9 @@ public class Dossier : IDossier
                 Identifiant = 1004 + i,
                 Nature = natures[i % natures.Length],
                 Libelle = $"{natures[i % natures.Length]} {objets[i % objets.Length]}",
-                Etat = 2 + i % 3,
+                Etat = 2 + i % 4,
                 Urgent = i % 3 == 0,
-                IdOrganisation = i % 6 == 5 ? 2 : 1,
+                IdOrganisation = i % 7 == 5 ? 2 : 1,
                 DateCreation = DateTime.Today.AddDays(-3 * i - 3),
             });
         }
