@@ -228,7 +228,7 @@ public static class SocleWebFactice
             lock (m)
             {
                 var d = m.Dossiers.FirstOrDefault(d => d.Identifiant == id);
-                return d == null ? Results.NotFound() : Results.Json(new { IdentifiantDestinataire = d.IdOrganisation, d.Etat });
+                return d == null ? Results.Json<object?>(null) : Results.Json(new { IdentifiantDestinataire = d.IdOrganisation, d.Etat });
             }
         });
 

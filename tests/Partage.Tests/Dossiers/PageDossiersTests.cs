@@ -66,6 +66,15 @@ public class PageDossiersTests : ContextePageDossiers
     }
 
     [Fact]
+    public async Task Un_numero_inconnu_de_l_adresse_montre_les_dossiers_sans_ouvrir_de_dialog()
+    {
+        var page = await OuvrirPage(parametres: p => p.Add(c => c.IdentifiantDossier, 9999));
+
+        page.WaitForAssertion(() => Assert.Contains("1001", NumerosTableau(page)));
+        Assert.Empty(Dialogues.FindComponents<DialogVisualisation<Dossier>>());
+    }
+
+    [Fact]
     public async Task Un_dossier_d_une_autre_organisation_connecte_l_utilisateur_a_celle_ci_avant_de_s_ouvrir()
     {
         var page = await OuvrirPage(parametres: p => p.Add(c => c.IdentifiantDossier, 1016));
