@@ -44,18 +44,27 @@ namespace Partage.Helpers.Extensions
             }
 
             cacheSession.Ajouter(cleChargement, true);
-            var response = await httpClient.GetAsync(url);
-
-            if (!response.IsSuccessStatusCode)
+            try
             {
-                cacheSession.Supprimer(cleChargement);
-                return null;
+                var response = await httpClient.GetAsync(url);
+
+                if (!response.IsSuccessStatusCode)
+                {
+                    cacheSession.Supprimer(cleChargement);
+                    return null;
+                }
+
+                var byteArrayToCache = await response.Content.ReadAsByteArrayAsync();
+
+                cacheSession.Ajouter(url, byteArrayToCache);
+                return byteArrayToCache;
             }
-
-            var byteArrayToCache = await response.Content.ReadAsByteArrayAsync();
-
-            cacheSession.Ajouter(url, byteArrayToCache);
-            return byteArrayToCache;
+            catch
+            {
+                // Une requête en échec ne laisse pas la marque de chargement : l'appel suivant réessaie
+                cacheSession.Supprimer(cleChargement);
+                throw;
+            }
         }
 
         public static async Task<T> GetJsonAsync<T>(this HttpClient httpClient, string url)
@@ -160,16 +169,24 @@ namespace Partage.Helpers.Extensions
             }
 
             cacheSession.Ajouter(cleChargement, true);
-            var response = await GetJsonAsync<T>(httpClient, url);
-            if (response == null)
+            try
             {
-                cacheSession.Supprimer(cleChargement);
+                var response = await GetJsonAsync<T>(httpClient, url);
+                if (response == null)
+                {
+                    cacheSession.Supprimer(cleChargement);
+                    return response;
+                }
+
+                cacheSession.Ajouter(url, response);
+
                 return response;
             }
-
-            cacheSession.Ajouter(url, response);
-
-            return response;
+            catch
+            {
+                cacheSession.Supprimer(cleChargement);
+                throw;
+            }
         }
 
         public static async Task<string> GetStringCacheAsync(
@@ -193,18 +210,25 @@ namespace Partage.Helpers.Extensions
             }
 
             cacheSession.Ajouter(cleChargement, true);
+            try
+            {
+                var response = await httpClient.GetAsync(url);
 
-            var response = await httpClient.GetAsync(url);
+                if (!response.IsSuccessStatusCode)
+                {
+                    cacheSession.Supprimer(cleChargement);
+                    return null;
+                }
 
-            if (!response.IsSuccessStatusCode)
+                var values = await response.Content.ReadAsStringAsync();
+                cacheSession.Ajouter(url, values);
+                return values;
+            }
+            catch
             {
                 cacheSession.Supprimer(cleChargement);
-                return null;
+                throw;
             }
-
-            var values = await response.Content.ReadAsStringAsync();
-            cacheSession.Ajouter(url, values);
-            return values;
         }
 
         public static async Task<HttpResponseMessage> UploadFile(

@@ -29,6 +29,12 @@ public static class ListExtensions
             return false;
         }
 
+        // Chaque valeur doit revenir autant de fois dans les deux listes
+        if (source.Any(item => source.Count(x => Equals(x, item)) != secondList.Count(x => Equals(x, item))))
+        {
+            return false;
+        }
+
         if (typeof(T).IsPrimitive)
         {
             return source.All(secondList.Contains);

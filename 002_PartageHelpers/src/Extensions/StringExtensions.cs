@@ -66,7 +66,7 @@ public static class StringExtensions
         return Regex.IsMatch(value.Replace("\"", "").Trim(), @"^[0-9a-fA-F]{32}$");
     }
 
-    public static bool EstNombre(this string value) => value.All(char.IsDigit);
+    public static bool EstNombre(this string value) => !string.IsNullOrEmpty(value) && value.All(char.IsDigit);
 
     public static bool EstBase64(this string value)
     {

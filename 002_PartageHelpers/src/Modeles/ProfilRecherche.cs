@@ -51,7 +51,13 @@ public class ProfilRecherche
         IdPlugin = idPlugin;
     }
 
-    public ProfilRecherche Clone() => JsonConvert.DeserializeObject<ProfilRecherche>(JsonConvert.SerializeObject(this));
+    public ProfilRecherche Clone()
+    {
+        var clone = JsonConvert.DeserializeObject<ProfilRecherche>(JsonConvert.SerializeObject(this));
+        // Recherche est déclarée object : sans cela le clone n'en garderait qu'un objet JSON, pas la recherche typée
+        clone.Recherche = Recherche is IRecherche recherche ? recherche.Clone() : clone.Recherche;
+        return clone;
+    }
 
     private IRecherche? ObtenirInstanceRecherche(int idPlugin)
     {
@@ -62,7 +68,7 @@ public class ProfilRecherche
             var types = AppDomain
                 .CurrentDomain.GetAssemblies()
                 .SelectMany(s => s.GetTypes())
-                .Where(p => p != typeIRecherche && typeIRecherche.IsAssignableFrom(p))
+                .Where(p => p != typeIRecherche && !p.IsAbstract && typeIRecherche.IsAssignableFrom(p))
                 .Select(t => (IRecherche)Activator.CreateInstance(t)!)
                 .Where(t => t.IdPlugin == idPlugin);
 

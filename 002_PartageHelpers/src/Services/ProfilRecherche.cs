@@ -94,10 +94,10 @@ namespace Partage.Helpers.Services
 
             var response = await HttpClient.GetAsync($"Profil/ChargerProfils?etat={etat}&idModule={module.Identifiant}");
             var json = await response.Content.ReadAsStringAsync();
-            var retour = JsonConvert.DeserializeObject<RetourApi<List<Modeles.ProfilRecherche>?>>(json);
-            var profils = retour != null ? retour.Payload : new List<Modeles.ProfilRecherche>();
+            var retour = response.IsSuccessStatusCode ? JsonConvert.DeserializeObject<RetourApi<List<Modeles.ProfilRecherche>?>>(json) : null;
+            var profils = retour?.Payload ?? new List<Modeles.ProfilRecherche>();
 
-            profils = profils!.OrderByDescending(p => p.Prioritaire).ThenByDescending(p => p.Predefini).ToList();
+            profils = profils.OrderByDescending(p => p.Prioritaire).ThenByDescending(p => p.Predefini).ToList();
 
             if (!profils.Any())
             {
@@ -115,7 +115,8 @@ namespace Partage.Helpers.Services
                 Profils.Add((idModule, etat), profils);
             }
 
-            return profils;
+            // Comme depuis le cache, la recherche avancée ne reçoit pas l'entrée -2
+            return isRechercheAvancee ? profils.Where(p => p.Identifiant != -2).ToList() : profils;
         }
 
         /// <summary>

@@ -23,6 +23,8 @@ namespace Partage.Helpers.Services
             }
 
             var response = await HttpClient.GetAsync($"api/servicesfonctions/{identifiantOrganisation}");
+            // Une réponse en erreur n'est ni lue comme une liste ni gardée en cache
+            response.EnsureSuccessStatusCode();
 
             // lecture en mode byte [] (avec préfixe /u8 sur la méthode SpanJSon.Deserialize) car beaucoup - beaucoup - plus rapide que que le mode string
             var json = await response.Content.ReadAsByteArrayAsync();
@@ -36,6 +38,7 @@ namespace Partage.Helpers.Services
         public async Task<List<ServiceFonction>> ObtenirServicesFonctions(long identifiantOrganisation, int idUtilisateur)
         {
             var response = await HttpClient.GetAsync($"api/servicesfonctions/{identifiantOrganisation}/utilisateur/{idUtilisateur}");
+            response.EnsureSuccessStatusCode();
 
             // lecture en mode byte [] (avec préfixe /u8 sur la méthode SpanJSon.Deserialize) car beaucoup - beaucoup - plus rapide que que le mode string
             var json = await response.Content.ReadAsByteArrayAsync();

@@ -4,6 +4,7 @@ using System.Web;
 using Microsoft.Extensions.DependencyInjection;
 using Module.Core;
 using Partage.Helpers;
+using Partage.Exemple.Modules.Dossiers;
 using Partage.Helpers.Modeles;
 using Partage.Tests.Outils;
 using ProfilRechercheClient = Partage.Helpers.Services.ProfilRecherche;
@@ -28,6 +29,8 @@ public class ClientsTests : IClassFixture<SocleWebFixture>
         var client = (await socleWeb.Connecter()).GetRequiredService<ProfilRechercheClient>();
         ProfilRechercheClient.ViderCache();
 
+        // Dès le premier chargement, la recherche avancée ne reçoit pas l'entrée -2
+        Assert.Equal(new[] { 1, 2, -3 }, (await client.ObtenirProfils(1, 2, isRechercheAvancee: true)).Select(p => p.Identifiant));
         var profils = await client.ObtenirProfils(1, 2);
 
         // Prioritaires d'abord, puis prédéfinis ; la recherche personnalisée (-2) en tête, la recherche avancée (-3) cachée à la fin
@@ -59,6 +62,14 @@ public class ClientsTests : IClassFixture<SocleWebFixture>
         Assert.True((await client.SupprimerProfil(profil)).success);
         Assert.False(client.IsCache(1, 2));
         Assert.DoesNotContain(await client.ObtenirProfils(1, 2), p => p.Identifiant == profil.Identifiant);
+    }
+
+    [Fact]
+    public void Le_clone_d_un_profil_garde_sa_recherche_typee()
+    {
+        var profil = new ProfilRecherche(1, "Dossiers urgents", 1) { Recherche = new RechercheDossiers { Urgent = true } };
+
+        Assert.True(Assert.IsType<RechercheDossiers>(profil.Clone().Recherche).Urgent);
     }
 
     [Fact]

@@ -50,8 +50,8 @@ public class HttpClientExtensionsTests : IClassFixture<SocleWebFixture>
 
         Assert.Equal("Urgents", await client.PostRetourApiAsync<string>("Profil/RenommerProfil", new { IdentifiantProfil = 1, Nom = "Urgents" }));
         Assert.Contains(await client.GetRetourApiAsync<List<ProfilRecherche>>(UrlProfils), p => p.Libelle == "Urgents");
-        Assert.True(await client.GetBoolAsync("api/certificats/verifier?Identifiant=1&MotdePasse=Essai-1234"));
-        Assert.False(await client.GetBoolAsync("api/certificats/verifier?Identifiant=1&MotdePasse=faux"));
+        Assert.True(await new HttpClient(new ReponseTexte(" True\n")).GetBoolAsync("http://localhost/"));
+        Assert.False(await client.GetBoolAsync("api/optionsweb/autoriserSignataireAffichageCertificatsMasques"));
 
         Assert.Null(await client.GetJsonAsync<List<ServiceFonction>>("api/servicesfonctions/99"));
         Assert.Null(await client.GetRetourApiAsync<List<ProfilRecherche>>("Profil/Absent"));
@@ -65,11 +65,17 @@ public class HttpClientExtensionsTests : IClassFixture<SocleWebFixture>
         var client = socleWeb.CreerClient();
         var cache = new CacheSession();
 
+        // Sans adresse de base, la requête lève une exception au lieu de répondre
+        var sansAdresse = new HttpClient();
+
         for (var appel = 0; appel < 2; appel++)
         {
             Assert.Null(await client.GetJsonCacheAsync<List<ServiceFonction>>("api/servicesfonctions/99", cache).WaitAsync(TimeSpan.FromSeconds(5)));
             Assert.Null(await client.GetStringCacheAsync("api/optionsweb/absente", cache).WaitAsync(TimeSpan.FromSeconds(5)));
             Assert.Null(await client.GetBytesCacheAsync("App_Outils/WebsocketServeur/Windows/Absente.pdf", cache).WaitAsync(TimeSpan.FromSeconds(5)));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => sansAdresse.GetJsonCacheAsync<List<ServiceFonction>>("api/servicesfonctions/1", cache).WaitAsync(TimeSpan.FromSeconds(5)));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => sansAdresse.GetStringCacheAsync("api/optionsweb/NombrePortsWebsocketAVerifier", cache).WaitAsync(TimeSpan.FromSeconds(5)));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => sansAdresse.GetBytesCacheAsync("App_Outils/WebsocketServeur/Windows/Documentation.pdf", cache).WaitAsync(TimeSpan.FromSeconds(5)));
         }
     }
 
@@ -85,5 +91,14 @@ public class HttpClientExtensionsTests : IClassFixture<SocleWebFixture>
         Assert.True(envoye.IsSuccessStatusCode);
         Assert.Contains("Élise", await envoye.Content.ReadAsStringAsync());
         Assert.False(refuse.IsSuccessStatusCode);
+    }
+
+    /// <summary>
+    /// Répond le texte donné à toute requête
+    /// </summary>
+    private sealed class ReponseTexte(string texte) : HttpMessageHandler
+    {
+        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage requete, CancellationToken annulation) =>
+            Task.FromResult(new HttpResponseMessage { Content = new StringContent(texte) });
     }
 }
