@@ -107,7 +107,7 @@ public partial class IconBouton : ComponentBase
             Id = GetId();
         }
 
-        Attributes["Id"] = Id;
+        Attributes["id"] = Id;
         Attributes["aria-label"] = Libelle;
 
         // Built once at initialisation, so later changes to FormatsAcceptes or InputMultipleFile
@@ -276,10 +276,15 @@ public partial class IconBouton : ComponentBase
 
     /// <summary>
     /// Highlights the picker while files are dragged over it by swapping Filled and Outlined. The
-    /// variant is saved first so OnDragEnd can restore it.
+    /// variant is saved first so OnDragEnd can restore it; a repeated dragenter keeps the saved one.
     /// </summary>
     private void OnDragEnter()
     {
+        if (onDrag)
+        {
+            return;
+        }
+
         originVariant = Variant;
         if (originVariant == Variant.Filled)
         {

@@ -23,7 +23,7 @@ using Partage.Helpers.Modeles;
 namespace Partage.Composants
 {
     ///<inheritdoc cref="Microsoft.AspNetCore.Components.ComponentBase" />
-    public abstract partial class PageBase<TItem> : ComponentBase, IBrowserViewportObserver where TItem : IDossier
+    public abstract partial class PageBase<TItem> : ComponentBase, IBrowserViewportObserver, IAsyncDisposable where TItem : IDossier
     {
         /// <summary>
         /// Code état de la page
@@ -149,11 +149,10 @@ namespace Partage.Composants
         /// </summary>
         public TableauDossiersBase<TItem> TableauDossiers { get; set; }
 
-        public Guid Id
-        {
-            // A new Guid is returned on every read, so two reads never give the same value.
-            get { return Guid.NewGuid(); }
-        }
+        /// <summary>
+        /// Identifies the page to the viewport service, from its subscription to its removal
+        /// </summary>
+        public Guid Id { get; } = Guid.NewGuid();
 
         /// <summary>
         /// Clé enregistrée dans la base des données de l'authentification
@@ -367,6 +366,11 @@ namespace Partage.Composants
         ResizeOptions IBrowserViewportObserver.ResizeOptions { get; }
 
         /// <summary>
+        /// The page left no longer follows the viewport
+        /// </summary>
+        public async ValueTask DisposeAsync() => await BrowserViewportService.UnsubscribeAsync(this);
+
+        /// <summary>
         /// Evènement appelé par les listes pour actualiser la page mère
         /// </summary>
         public void OnChargerDossiers(bool setChargement = true)
@@ -488,52 +492,52 @@ namespace Partage.Composants
             // Mettez à jour le système de gestion d'état.
             StateHasChanged();
 
-            // Redirection poru ceux qui utilisent des accounts
-            if (IdentifiantDossier > 0)
+            // The finally block always allows rendering again and clears Chargement, even after an
+            // early return (a failed login to the case's organisation) or an exception during loading.
+            try
             {
-                var organisation = await HttpClient.GetStringAsync($"api/message/{IdentifiantDossier}");
-                dynamic data = JsonConvert.DeserializeObject(organisation);
-
-                if (data != null)
+                // Redirection poru ceux qui utilisent des accounts
+                if (IdentifiantDossier > 0)
                 {
-                    // If the file belongs to another organisation, the user logs in to it with the
-                    // API key and initialisation starts again. If login fails, the page stops with
-                    // nothing loaded.
-                    if (data.identifiantDestinataire != AuthentificationState.Value.Authentification.Organisation.Identifiant)
-                    {
-                        var codeOrganisation = await HttpClient.GetStringAsync(string.Format("api/organisation/{0}", data.identifiantDestinataire));
-                        dynamic codeorganisation = JsonConvert.DeserializeObject(codeOrganisation);
-                        var sucess = await AuthService.LoginAvecApiKey(AuthentificationState.Value.Authentification.ApiKey, string.Format("{0}", codeorganisation.identifiantSpecifique));
-                        if (sucess)
-                        {
-                            StateHasChanged();
-                            await OnInitializedAsync();
-                        }
-                        return;
-                    }
-                    else
-                    {
-                        var urlCourant = ConvertirEtatPourUrl(Etat);
-                        var url = ConvertirEtatPourUrl((int)data.etat);
+                    var organisation = await HttpClient.GetStringAsync($"api/message/{IdentifiantDossier}");
+                    dynamic data = JsonConvert.DeserializeObject(organisation);
 
-                        // If the file's state belongs to another page, the user is sent to that
-                        // page without loading this one.
-                        if (urlCourant != url && !String.IsNullOrEmpty(url))
+                    if (data != null)
+                    {
+                        // If the file belongs to another organisation, the user logs in to it with the
+                        // API key and initialisation starts again. If login fails, the page stops with
+                        // nothing loaded, and the finally below lets it render.
+                        if (data.identifiantDestinataire != AuthentificationState.Value.Authentification.Organisation.Identifiant)
                         {
-                            var urlDossier = ObtenirUrlDossierPourEtat(IdentifiantDossier, (int)data.etat);
-                            if (!string.IsNullOrEmpty(urlDossier))
+                            var codeOrganisation = await HttpClient.GetStringAsync(string.Format("api/organisation/{0}", data.identifiantDestinataire));
+                            dynamic codeorganisation = JsonConvert.DeserializeObject(codeOrganisation);
+                            var sucess = await AuthService.LoginAvecApiKey(AuthentificationState.Value.Authentification.ApiKey, string.Format("{0}", codeorganisation.identifiantSpecifique));
+                            if (sucess)
                             {
-                                NavigationManager.NavigateTo(urlDossier, false);
-                                return;
+                                StateHasChanged();
+                                await OnInitializedAsync();
+                            }
+                            return;
+                        }
+                        else
+                        {
+                            var urlCourant = ConvertirEtatPourUrl(Etat);
+                            var url = ConvertirEtatPourUrl((int)data.etat);
+
+                            // If the file's state belongs to another page, the user is sent to that
+                            // page without loading this one.
+                            if (urlCourant != url && !String.IsNullOrEmpty(url))
+                            {
+                                var urlDossier = ObtenirUrlDossierPourEtat(IdentifiantDossier, (int)data.etat);
+                                if (!string.IsNullOrEmpty(urlDossier))
+                                {
+                                    NavigationManager.NavigateTo(urlDossier, false);
+                                    return;
+                                }
                             }
                         }
                     }
                 }
-            }
-            // The finally block always allows rendering again and clears Chargement, even after an
-            // early return or an exception during loading.
-            try
-            {
                 var browserViewportSize = await BrowserViewportService.GetCurrentBrowserWindowSizeAsync();
                 isMdAndDown = Partage.Helpers.Ui.IsMdAndDown(browserViewportSize);
 

@@ -314,8 +314,11 @@ public static class SocleWebFactice
             }
         });
 
-        app.MapGet("api/certificats/verifier", (string? identifiant, string? motdePasse) =>
+        // Le mot de passe arrive dans le corps du formulaire, jamais dans l'adresse
+        app.MapPost("api/certificats/verifier", async (HttpRequest requete) =>
         {
+            var formulaire = requete.HasFormContentType ? await requete.ReadFormAsync() : null;
+            string? identifiant = formulaire?["Identifiant"], motdePasse = formulaire?["MotdePasse"];
             CertificatServeur? certificat;
             lock (m)
             {

@@ -103,9 +103,12 @@ namespace Partage.Composants.Certificats
                 return false;
             }
 
-            var rep = await HttpClient.GetAsync($"api/certificats/verifier" +
-                $"?Identifiant={cert.Identifiant}" +
-                $"&MotdePasse={HttpUtility.UrlEncode(cert.MotdePasse)}");
+            // Le mot de passe part dans le corps de la requête, pas dans l'adresse que les journaux gardent
+            var rep = await HttpClient.PostAsync("api/certificats/verifier", new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                { "Identifiant", cert.Identifiant },
+                { "MotdePasse", cert.MotdePasse }
+            }));
 
             return (await rep.Content.ReadAsStringAsync()).ToLower().Trim() == "true";
         }

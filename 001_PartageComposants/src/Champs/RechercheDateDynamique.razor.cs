@@ -86,9 +86,6 @@ public partial class RechercheDateDynamique : ComponentBase
 		{
 			libelleRechercheDate = value;
 			ConfigDate!.Code = ObtenirEnumCodeDate(value);
-			// Fired before the defaults below are applied, and not awaited, so the listener may
-			// see Duree or Type still null.
-			OnChange.InvokeAsync();
 
 			if (ConfigDate.Code == CodeDate.Dynamique)
 			{
@@ -104,6 +101,10 @@ public partial class RechercheDateDynamique : ComponentBase
 				ConfigDate.DateDebut = intervalleDate!.Start;
 				ConfigDate.DateFin = intervalleDate.End;
 			}
+
+			// Fired once the defaults above are applied, so the listener sees the whole
+			// configuration; not awaited, as a setter cannot await.
+			OnChange.InvokeAsync();
 		}
 	}
 

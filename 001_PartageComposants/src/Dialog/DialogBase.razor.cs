@@ -8,7 +8,7 @@ using Partage.Helpers.Services;
 
 namespace Partage.Composants.Dialog;
 
-public partial class DialogBase : IBrowserViewportObserver
+public partial class DialogBase : IBrowserViewportObserver, IAsyncDisposable
 {
     [CascadingParameter]
     public MudDialogInstance MudDialog { get; set; }
@@ -57,7 +57,7 @@ public partial class DialogBase : IBrowserViewportObserver
 
     protected string className = "dialog-base-container";
 
-    public Guid Id => Guid.NewGuid();
+    public Guid Id { get; } = Guid.NewGuid();
 
     public async Task NotifyBrowserViewportChangeAsync(BrowserViewportEventArgs browserViewportEventArgs)
     {
@@ -70,6 +70,11 @@ public partial class DialogBase : IBrowserViewportObserver
     {
         MudDialog.Cancel();
     }
+
+    /// <summary>
+    /// Le dialog fermé ne suit plus la taille de la fenêtre
+    /// </summary>
+    public async ValueTask DisposeAsync() => await BrowserViewportService.UnsubscribeAsync(this);
 
     protected virtual Task Sauvegarder()
     {

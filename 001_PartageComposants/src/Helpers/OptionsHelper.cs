@@ -28,10 +28,11 @@ namespace Partage.Composants.Helpers
             }
 
             // Remplir l'objet options généré avec l'option de l'utilisateur en préservant le libelle de l'option
-            options = JsonConvert.DeserializeObject<T>(optionUtilisateur.Valeur);
-            // A JSON value of "null" deserialises to null, and the caller then gets default(T)
-            // instead of the built defaults.
-            if (options == null) return default;
+            var optionsStockees = JsonConvert.DeserializeObject<T>(optionUtilisateur.Valeur);
+            // A JSON value of "null" deserialises to null, and the caller then keeps the built
+            // defaults.
+            if (optionsStockees == null) return options;
+            options = optionsStockees;
 
             // The label is never taken from the stored JSON; the caller's libelle always wins.
             options.Libelle = libelle;

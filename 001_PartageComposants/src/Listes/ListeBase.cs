@@ -12,7 +12,7 @@ namespace Partage.Composants.Listes
     /// Base for case-file lists: it reloads its inner list when the viewer is shown again and
     /// listens to viewport changes.
     /// </summary>
-    public class ListeBase<TItem> : ComponentBase, IBrowserViewportObserver where TItem : IDossier
+    public class ListeBase<TItem> : ComponentBase, IBrowserViewportObserver, IAsyncDisposable where TItem : IDossier
     {
         private bool mustInitialize;
 
@@ -20,9 +20,9 @@ namespace Partage.Composants.Listes
         [Inject] protected Responsive Responsive { get; set; }
         public ListeDossiers<TItem> ListeDossiers { get; set; }
         /// <summary>
-        /// Returns a new Guid on every read, so it cannot be relied on as a stable identifier.
+        /// Identifies this list to the viewport service, from its subscription to its removal.
         /// </summary>
-        public Guid Id => Guid.NewGuid();
+        public Guid Id { get; } = Guid.NewGuid();
         [Inject] public IBrowserViewportService BrowserViewportService { get; set; }
 
         ResizeOptions IBrowserViewportObserver.ResizeOptions { get; }
@@ -74,5 +74,10 @@ namespace Partage.Composants.Listes
         {
             return Task.CompletedTask;
         }
+
+        /// <summary>
+        /// The list removed from the page no longer follows the viewport.
+        /// </summary>
+        public async ValueTask DisposeAsync() => await BrowserViewportService.UnsubscribeAsync(this);
     }
 }

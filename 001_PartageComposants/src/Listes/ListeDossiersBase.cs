@@ -189,11 +189,11 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
         // takes the last 5; a page past the end yields an empty list.
         DossiersAffiches = dossiersTries.Skip((pageCourante - 1) * nombreDossierPage).Take(nombreDossierPage).ToList();
 
-        // An empty page during a search resets to page 1 for the next call only; DossiersAffiches
-        // stays empty for this call.
+        // An empty page during a search goes back to page 1, whose cases are shown at once.
         if (!DossiersAffiches.Any() && !string.IsNullOrEmpty(Recherche))
         {
             pageCourante = 1;
+            DossiersAffiches = dossiersTries.Take(nombreDossierPage).ToList();
         }
 
         // The item reference array is resized to the visible row count so each row can store its
@@ -336,6 +336,8 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
         var nombreElement = DefinirDossiersAffiches();
 
         nombrePage = ObtenirNombrePage(nombreElement);
+        // A page past the new last page goes to the last page, whose cases the re-sort below shows.
+        pageCourante = Math.Min(pageCourante, Math.Max(nombrePage, 1));
 
         // The page size change re-sorts in loading mode, which recomputes the visible rows without
         // rewriting the sort keys or opening the first case.

@@ -109,12 +109,11 @@ public abstract class RechercheAvanceeBase<TItem> : ComponentBase
         StateHasChanged();
     }
 
-    private void ReinitialiserProfil()
+    private Task ReinitialiserProfil()
     {
-        // The returned task is not awaited. An override that finishes asynchronously can still be
-        // running when this handler returns, and any exception it throws later is not observed
-        // here.
-        OnChangeProfil(ProfilSelectionne);
+        // The task is returned to the click handler, which renders once it completes and passes
+        // on any exception.
+        return OnChangeProfil(ProfilSelectionne);
     }
 
     /// <summary>
@@ -223,8 +222,10 @@ public abstract class RechercheAvanceeBase<TItem> : ComponentBase
         // selection stay unchanged.
         ProfilRechercheClient.ViderCache();
 
-        // The profil is appended locally instead of reloading, so the select shows it immediately.
-        Profils.Add(nouveauProfil);
+        // The profil is appended locally instead of reloading, so the select shows it immediately;
+        // a new profil saved again from Valider is already listed.
+        if (!Profils.Contains(nouveauProfil))
+            Profils.Add(nouveauProfil);
         await ChangeProfil(nouveauProfil);
     }
 

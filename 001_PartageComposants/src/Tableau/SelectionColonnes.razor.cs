@@ -41,8 +41,7 @@ namespace Partage.Composants.Tableau
             // The dialog ticks copies, so Annuler leaves the grid's columns as they were.
             parameters.Add("Colonnes", DefaultGrid.Columns.Select(c => new GridColumn { HeaderText = c.HeaderText, Visible = c.Visible }).ToList());
 
-            if (Ui.IsSmallerThanMd())
-                dialogOptions.MaxWidth = MaxWidth.Small;
+            dialogOptions.MaxWidth = Ui.IsSmallerThanMd() ? MaxWidth.Small : MaxWidth.ExtraLarge;
 
             var dialog = DialogService.Show<DialogSelectionColonnes>(PartageResources.SelectionnerColonnes, parameters, dialogOptions);
             var result = await dialog.Result;
@@ -65,7 +64,7 @@ namespace Partage.Composants.Tableau
             // the hide filter.
             var colonnesVisible = colonnes.Where(c => c.Visible).Select(colonne => colonne.HeaderText);
 
-            ChangerVisibilite(colonnesVisible);
+            await ChangerVisibilite(colonnesVisible);
         }
 
         /// <summary>
@@ -73,20 +72,20 @@ namespace Partage.Composants.Tableau
         /// and columns with an empty header are never hidden here. Two columns sharing one header
         /// are shown or hidden together.
         /// </summary>
-        private void ChangerVisibilite(IEnumerable<string> colonnes)
+        private async Task ChangerVisibilite(IEnumerable<string> colonnes)
         {
             foreach (var colonne in colonnes)
             {                
-                // The returned tasks are not awaited, so the show and hide calls are started in
-                // order without waiting for one another.
-                DefaultGrid.ShowColumnAsync(colonne, "HeaderText");
+                // Each show and hide call ends before the next starts, so the grid saves its
+                // columns in order.
+                await DefaultGrid.ShowColumnAsync(colonne, "HeaderText");
             }
 
             foreach (var column in DefaultGrid.Columns
                 .Where(c => !string.IsNullOrEmpty(c.HeaderText)
                 && !colonnes.Contains(c.HeaderText)))
             {
-                DefaultGrid.HideColumnAsync(column.HeaderText, "HeaderText");
+                await DefaultGrid.HideColumnAsync(column.HeaderText, "HeaderText");
             }
         }
 

@@ -111,8 +111,8 @@ namespace Partage.Composants.Tableau
 
         /// <summary>
         /// Recomputes Selectionne from scratch: every dossier is cleared, then the grid's selected
-        /// records are set. Only deselection resets the flags; SelectionChanged sets them and
-        /// notifies no one.
+        /// records are set. Only deselection resets the flags; SelectionChanged sets them. Both
+        /// notify OnSelectionChanged.
         /// </summary>
         public async Task DeselectionChanged(RowDeselectEventArgs<TItem> args)
         {
@@ -127,7 +127,7 @@ namespace Partage.Composants.Tableau
             await OnSelectionChanged.InvokeAsync();
         }
 
-        public void SelectionChanged(RowSelectEventArgs<TItem> args)
+        public async Task SelectionChanged(RowSelectEventArgs<TItem> args)
         {
             if (Page.Dossiers == null)
             {
@@ -135,6 +135,7 @@ namespace Partage.Composants.Tableau
             }
             DefaultGrid.SelectedRecords.ForEach(d => d.Selectionne = true);
             ActualisationOnSelect();
+            await OnSelectionChanged.InvokeAsync();
         }
 
         protected override async Task OnInitializedAsync()
@@ -170,8 +171,8 @@ namespace Partage.Composants.Tableau
 
                 JArray localStorageColonnes = localStorageDataGridEtat.columns;
 
-                // This runs from OnInitializedAsync, before the reference capture sets
-                // DefaultGrid, so on a first render this returns early.
+                // This runs from OnInitializedAsync, after the awaited viewport call has let the
+                // first render capture DefaultGrid; without a grid it returns.
                 if (DefaultGrid == null)
                 {
                     return;
@@ -476,8 +477,8 @@ namespace Partage.Composants.Tableau
         }
 
         /// <summary>
-        /// Reentrancy guard: clicks that arrive while MessageClick is running are ignored. If the
-        /// handler throws, openEnCours stays true and later opens are blocked.
+        /// Reentrancy guard: clicks that arrive while MessageClick is running are ignored. The flag
+        /// is cleared even if the handler throws, so later opens still work.
         /// </summary>
         private async Task OnOpen(TItem dossier)
         {
@@ -488,9 +489,14 @@ namespace Partage.Composants.Tableau
 
             openEnCours = true;
 
-            await MessageClick.InvokeAsync(dossier);
-
-            openEnCours = false;
+            try
+            {
+                await MessageClick.InvokeAsync(dossier);
+            }
+            finally
+            {
+                openEnCours = false;
+            }
         }
 
         public async ValueTask DisposeAsync()

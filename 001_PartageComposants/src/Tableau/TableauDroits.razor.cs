@@ -181,7 +181,7 @@ public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
                                 });
     }
 
-    private void HandleCellSelecting(RowSelectEventArgs<Fonctionnalite> args)
+    private async Task HandleCellSelecting(RowSelectEventArgs<Fonctionnalite> args)
     {
         var fonctionnalite = Fonctionnalites.FirstOrDefault(n => n.Nom == args.Data.Nom);
         // Same rule for a row: the first right's value decides, so [true, false, true] becomes all
@@ -189,7 +189,7 @@ public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
         var valeur = fonctionnalite?.Droits?.FirstOrDefault()?.Valeur ?? true;
         fonctionnalite?.Droits.ForEach(d => d.Valeur = !valeur);
         // Selection is cleared so that clicking the same row again raises RowSelected once more.
-        DefaultGrid.ClearRowSelectionAsync();
+        await DefaultGrid.ClearRowSelectionAsync();
     }
 
     #endregion

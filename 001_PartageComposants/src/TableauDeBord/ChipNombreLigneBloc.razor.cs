@@ -71,14 +71,13 @@ namespace Partage.Composants.TableauDeBord
         }
 
 
-        private void OnClickLink()
+        private async Task OnClickLink()
         {
             // Without a delegate there is nothing to invoke, and a click only follows Href.
             if (OnClick.HasDelegate)
             {
-                // The returned task is not awaited, so this handler finishes before the parent's
-                // callback does.
-                OnClick.InvokeAsync();
+                // Awaited, so the parent's callback ends, or fails, within this click.
+                await OnClick.InvokeAsync();
             }
         }
 

@@ -26,7 +26,7 @@ using Task = System.Threading.Tasks.Task;
 
 namespace Partage.Composants.TableauDeBord;
 
-public class TableauDeBord : ComponentBase
+public class TableauDeBord : ComponentBase, IAsyncDisposable
 {
     [Inject] protected IState<AuthentificationState> AuthentificationState { get; set; } = null!;
     [Inject] protected NavigationManager Navigation { get; set; } = null!;
@@ -41,6 +41,7 @@ public class TableauDeBord : ComponentBase
     private bool isMdAndDown = false;
     private int nbLine1 = 0;
     private int nbLine2 = 0;
+    private readonly Guid idAbonnementTaille = Guid.NewGuid();
 
     protected List<RenderFragment> blocElements = new();
 
@@ -98,7 +99,7 @@ public class TableauDeBord : ComponentBase
         builder.AddAttribute(1, "Titre", titre);
         builder.AddAttribute(3, "ChildContent", new RenderFragment(contenu =>
         {
-            for (int i = 0; i <= lines; i++)
+            for (int i = 1; i <= lines; i++)
             {
                 var x = i;
                 contenu.OpenComponent<MudText>(4);
@@ -262,7 +263,7 @@ public class TableauDeBord : ComponentBase
     {
         if (firstRender)
         {
-            await ResizeService.SubscribeAsync(Guid.NewGuid(), async evenement =>
+            await ResizeService.SubscribeAsync(idAbonnementTaille, async evenement =>
             {
                 isMdAndDown = Ui.IsMdAndDown(evenement.BrowserWindowSize);
                 // The callback may run outside the renderer's context, hence InvokeAsync.
@@ -274,6 +275,15 @@ public class TableauDeBord : ComponentBase
         }
 
         await base.OnAfterRenderAsync(firstRender);
+    }
+
+    /// <summary>
+    /// The dashboard left no longer listens to the session or the window size.
+    /// </summary>
+    public async ValueTask DisposeAsync()
+    {
+        ((IStateChangedNotifier)AuthentificationState).StateChanged -= OnAuthentificationStateOnStateChanged;
+        await ResizeService.UnsubscribeAsync(idAbonnementTaille);
     }
 
     public void ActiverChargement()

@@ -43,11 +43,14 @@ public class DialoguesTests : ContexteDialogues
     [Fact]
     public async Task OkDialog_montre_le_texte_ligne_par_ligne_avec_l_icone_du_titre_et_se_ferme_par_Ok()
     {
+        var abonnes = AbonnesTailleFenetre();
         var fin = OkDialog.Show(DialogService, "Information", "Dossier transmis.\n\nNotification envoyée.", Icons.Material.Filled.CheckCircle, Color.Success);
         Fournisseur.WaitForAssertion(() => Assert.Equal(["Dossier transmis.", "", "Notification envoyée."], Lignes()));
         Assert.NotNull(Fournisseur.Find(".mud-dialog-title .mud-success-text"));
         Cliquer("Ok");
         Assert.False((await Resultat(fin)).Canceled);
+        // Fermé, le dialog ne suit plus la taille de la fenêtre
+        Fournisseur.WaitForAssertion(() => Assert.Equal(abonnes, AbonnesTailleFenetre()));
     }
 
     [Fact]

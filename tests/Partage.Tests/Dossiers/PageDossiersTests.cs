@@ -2,6 +2,7 @@ using Authentification.Store;
 using Bunit;
 using Fluxor;
 using Microsoft.Extensions.DependencyInjection;
+using MudBlazor.Services;
 using Partage.Composants.Champs;
 using Partage.Composants.Dialog;
 using Partage.Composants.TableauDeBord;
@@ -82,6 +83,31 @@ public class PageDossiersTests : ContextePageDossiers
         Assert.Equal(2, Services.GetRequiredService<IState<AuthentificationState>>().Value.Authentification.Organisation.Identifiant);
         Assert.All(page.Instance.Dossiers, d => Assert.Equal(2, d.IdOrganisation));
         Dialogues.WaitForAssertion(() => Assert.Equal(1016, Dialogues.FindComponent<DialogVisualisation<Dossier>>().Instance.DossierCourant.Identifiant));
+    }
+
+    [Fact]
+    public async Task Un_dossier_d_une_organisation_refusee_a_l_utilisateur_laisse_la_page_s_afficher_sans_dossier()
+    {
+        await Connecter("cle-julien-bernard");
+        var taille = JSInterop.Setup<BrowserWindowSize>("mudResizeListener.getBrowserWindowSize");
+        var page = Render<PageDossiers>(p => p.Add(c => c.IdentifiantDossier, 1003));
+        taille.SetResult(new BrowserWindowSize { Width = 1400, Height = 900 });
+
+        page.WaitForState(() => !page.Instance.Chargement);
+        Assert.Null(page.Instance.Dossiers);
+        Assert.Equal(1, Services.GetRequiredService<IState<AuthentificationState>>().Value.Authentification.Organisation.Identifiant);
+        Assert.Empty(Dialogues.FindComponents<DialogVisualisation<Dossier>>());
+    }
+
+    [Fact]
+    public async Task La_page_quittee_ne_suit_plus_la_taille_de_la_fenetre()
+    {
+        await OuvrirListe();
+        Assert.NotEqual(0, AbonnesTailleFenetre());
+
+        await DisposeComponentsAsync();
+
+        Assert.Equal(0, AbonnesTailleFenetre());
     }
 
     [Fact]

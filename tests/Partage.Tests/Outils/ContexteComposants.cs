@@ -1,4 +1,6 @@
+using System.Reflection;
 using Bunit;
+using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 
 namespace Partage.Tests.Outils;
@@ -26,6 +28,15 @@ public abstract class ContexteComposants : BunitContext, IClassFixture<SocleWebF
 
     protected Task Connecter(string apiKey = "cle-camille-martin", string codeOrganisation = "VALFLEURI") =>
         SocleWebFixture.Connecter(Services, apiKey, codeOrganisation);
+
+    /// <summary>
+    /// Le nombre d'abonnés au service de la taille de la fenêtre de MudBlazor, qui ne l'expose qu'en interne
+    /// </summary>
+    protected int AbonnesTailleFenetre()
+    {
+        var service = Services.GetRequiredService<IBrowserViewportService>();
+        return (int)service.GetType().GetProperty("ObserversCount", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(service)!;
+    }
 
     private bool libere;
 

@@ -4,6 +4,9 @@ using Fluxor;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
+using Partage.Composants;
+using Partage.Composants.Champs;
+using Partage.Composants.Modeles;
 using Partage.Composants.TableauDeBord;
 using Partage.Tests.Outils;
 
@@ -25,6 +28,10 @@ public class TableauDeBordTests : ContexteTableauDeBord
         Assert.Equal(2, cut.FindAll(".line-2 .dashboard-drop-zone").Count);
         Assert.Equal("Dossiers par état À signer 2 À viser 2", Texte(cut, "Dossiers par état"));
         Assert.Equal("Urgence Urgents 2 Non urgents 2", Texte(cut, "Urgence"));
+
+        // Quitté, le tableau de bord ne suit plus la taille de la fenêtre
+        await DisposeComponentsAsync();
+        Assert.Equal(0, AbonnesTailleFenetre());
     }
 
     [Fact]
@@ -59,6 +66,19 @@ public class TableauDeBordTests : ContexteTableauDeBord
         cut.WaitForAssertion(() => Assert.Equal("Dossiers par état À signer 2 À viser 2", Texte(cut, "Dossiers par état")));
         Assert.Equal("""{"Code":0,"DateDebut":null,"DateFin":null,"Duree":1,"Type":2}""", DernierFiltreGarde());
         Assert.Equal("Durée : les 1 dernières semaines", cut.FindComponent<MudNumericField<int?>>().Instance.Label);
+    }
+
+    [Fact]
+    public async Task Le_filtre_de_dates_previent_de_son_changement_une_fois_sa_configuration_completee()
+    {
+        var configuration = new RechercheConfigurationDate { Code = CodeDate.Periode, Duree = null, Type = null };
+        (int?, TypeDateDynamique?) vu = default;
+        var cut = Render<RechercheDateDynamique>(p => p.Add(c => c.ConfigDate, configuration)
+            .Add(c => c.OnChange, () => vu = (configuration.Duree, configuration.Type)));
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.ValueChanged.InvokeAsync(PartageResources.Dynamique));
+
+        Assert.Equal((1, TypeDateDynamique.Jours), vu);
     }
 
     [Fact]
