@@ -158,10 +158,10 @@ namespace Partage.Helpers.Extensions
 
             while (cacheSession.Obtenir<bool>(cleChargement))
             {
-                var montoken = cacheSession.Obtenir<T>(url);
-                if (montoken != null)
+                var valeurEnCache = cacheSession.Obtenir<T>(url);
+                if (valeurEnCache != null)
                 {
-                    return montoken;
+                    return valeurEnCache;
                 }
 
                 //On attend la fin du chargement avant d'aller plus loin
@@ -171,16 +171,16 @@ namespace Partage.Helpers.Extensions
             cacheSession.Ajouter(cleChargement, true);
             try
             {
-                var response = await GetJsonAsync<T>(httpClient, url);
-                if (response == null)
+                var objet = await GetJsonAsync<T>(httpClient, url);
+                if (objet == null)
                 {
                     cacheSession.Supprimer(cleChargement);
-                    return response;
+                    return objet;
                 }
 
-                cacheSession.Ajouter(url, response);
+                cacheSession.Ajouter(url, objet);
 
-                return response;
+                return objet;
             }
             catch
             {
@@ -199,10 +199,10 @@ namespace Partage.Helpers.Extensions
 
             while (cacheSession.Obtenir<bool>(cleChargement))
             {
-                var montoken = cacheSession.Obtenir<string>(url);
-                if (montoken != null)
+                var valeurEnCache = cacheSession.Obtenir<string>(url);
+                if (valeurEnCache != null)
                 {
-                    return montoken;
+                    return valeurEnCache;
                 }
 
                 //On attend la fin du chargement avant d'aller plus loin
