@@ -37,9 +37,7 @@ public static class DateUtils
                 System.Globalization.CultureInfo.InvariantCulture);
             
             var parisTimeZone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Paris");
-            var convertedDateTime = TimeZoneInfo.ConvertTime(parsedDateTime, parisTimeZone);
-            
-            return convertedDateTime;
+            return TimeZoneInfo.ConvertTime(parsedDateTime, parisTimeZone);
         }
         catch (Exception e)
         {

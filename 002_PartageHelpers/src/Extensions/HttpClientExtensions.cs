@@ -327,9 +327,7 @@ namespace Partage.Helpers.Extensions
                 return default;
             }
 
-            var data = await ObtenirRetourApi<T>(response);
-
-            return data;
+            return await ObtenirRetourApi<T>(response);
         }
 
         public static async Task<T> PostRetourApiAsync<T>(this HttpClient httpClient, string url, object json)
@@ -347,9 +345,7 @@ namespace Partage.Helpers.Extensions
                 return default;
             }
 
-            var data = await ObtenirRetourApi<T>(response);
-
-            return data;
+            return await ObtenirRetourApi<T>(response);
         }
 
         private static async Task<T> ObtenirRetourApi<T>(HttpResponseMessage response)

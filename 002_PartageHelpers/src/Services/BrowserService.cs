@@ -114,9 +114,7 @@ namespace Partage.Helpers.Services
 
             heightADeduire += marge;
 
-            var heightFinal = dimensions.Height - heightADeduire;
-            
-            return heightFinal;
+            return dimensions.Height - heightADeduire;
         }
 
         /// <summary>
