@@ -187,10 +187,7 @@ namespace Partage.Helpers
                     }
                     finally
                     {
-                        if (ms != null)
-                        {
-                            await ms.DisposeAsync();
-                        }
+                        await ms.DisposeAsync();
                     }
                 } while (!estMd5 && !estVersion && !estJson && !estXml && !estBooleen);
 
@@ -250,10 +247,7 @@ namespace Partage.Helpers
                 }
                 finally
                 {
-                    if (ms != null)
-                    {
-                        await ms.DisposeAsync();
-                    }
+                    await ms.DisposeAsync();
                 }
             }
             catch (Exception e)

@@ -53,16 +53,13 @@ namespace Partage.Helpers.Services
         /// <param name="profil"><see cref="Modeles.ProfilRecherche"/></param>
         public static void ActualiserCacheLibelle(Modeles.ProfilRecherche profil)
         {
-            if (Profils != null)
+            foreach (var dictionnaire in Profils)
             {
-                foreach (var dictionnaire in Profils)
+                var p = dictionnaire.Value.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
+                if (p != null)
                 {
-                    var p = dictionnaire.Value.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
-                    if (p != null)
-                    {
-                        p.Libelle = profil.Libelle;
-                        return;
-                    }
+                    p.Libelle = profil.Libelle;
+                    return;
                 }
             }
         }
@@ -79,7 +76,7 @@ namespace Partage.Helpers.Services
                 return new List<Modeles.ProfilRecherche>();
             }
 
-            if (Profils != null && Profils.ContainsKey((idModule, etat)))
+            if (Profils.ContainsKey((idModule, etat)))
             {
                 var profilsCache = Profils[(idModule, etat)];
                 if (isRechercheAvancee)
@@ -169,7 +166,7 @@ namespace Partage.Helpers.Services
                 return (false, string.Format(PartageHelpersResources.ErreurSauvegardeProfil, profil.Libelle) + " : " + retour.Message);
             }
 
-            if (retour != null && retour is { Payload: not null })
+            if (retour is { Payload: not null })
             {
                 profil.Identifiant = retour.Payload.Value;
             }
@@ -203,7 +200,7 @@ namespace Partage.Helpers.Services
         /// </summary>
         public bool IsCache(int idModule, int etat)
         {
-            return Profils != null && Profils.ContainsKey((idModule, etat));
+            return Profils.ContainsKey((idModule, etat));
         }
     }
 }
