@@ -33,9 +33,9 @@ namespace Partage.Helpers.Services
         {
             ViderCache();
 
-            foreach (var dictionnaire in profils)
+            foreach (var entree in profils)
             {
-                Profils.Add(dictionnaire.Key, dictionnaire.Value);
+                Profils.Add(entree.Key, entree.Value);
             }
         }
 
@@ -53,12 +53,12 @@ namespace Partage.Helpers.Services
         /// <param name="profil"><see cref="Modeles.ProfilRecherche"/></param>
         public static void ActualiserCacheLibelle(Modeles.ProfilRecherche profil)
         {
-            foreach (var dictionnaire in Profils)
+            foreach (var entree in Profils)
             {
-                var p = dictionnaire.Value.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
-                if (p != null)
+                var profilEnCache = entree.Value.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
+                if (profilEnCache != null)
                 {
-                    p.Libelle = profil.Libelle;
+                    profilEnCache.Libelle = profil.Libelle;
                     return;
                 }
             }
