@@ -45,9 +45,9 @@ public static class ListExtensions
             //nouvel entrant dans la liste qui n'existe pas dans la liste de comparaison
             var isMatch = false;
 
-            foreach (var item1 in secondList)
+            foreach (var secondItem in secondList)
             {
-                if (item!.Equals(item1!))
+                if (item!.Equals(secondItem!))
                 {
                     isMatch = true;
                 }
