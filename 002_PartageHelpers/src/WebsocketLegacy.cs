@@ -51,8 +51,8 @@ namespace Partage.Helpers
                         paramSession = $"?session={session}";
                     }
 
-                    var u = new Uri($"{UrlBase}:{port}/{uri}{paramSession}");
-                    await websocket.ConnectAsync(u, cancellationTokenSource.Token);
+                    var uriWebsocket = new Uri($"{UrlBase}:{port}/{uri}{paramSession}");
+                    await websocket.ConnectAsync(uriWebsocket, cancellationTokenSource.Token);
 
                     if (websocket.State == WebSocketState.Open)
                     {
@@ -119,14 +119,14 @@ namespace Partage.Helpers
                     // On reçoit des données au fur et à mesure
                     // donc, on initialise un tableau d'une taille suffisante
 
-                    var array = new byte[2048];
+                    var octets = new byte[2048];
                     // ReSharper disable once ArrangeObjectCreationWhenTypeNotEvident
-                    buffer = new ArraySegment<byte>(array);
+                    buffer = new ArraySegment<byte>(octets);
                 }
                 else
                 {
-                    var array = Encoding.UTF8.GetBytes(donnees);
-                    buffer = new ArraySegment<byte>(array, 0, array.Length);
+                    var octets = Encoding.UTF8.GetBytes(donnees);
+                    buffer = new ArraySegment<byte>(octets, 0, octets.Length);
                 }
 
                 var donneesAuFormatOctet = new List<byte[]>();
