@@ -11,7 +11,7 @@ namespace Partage.Helpers
     {
         #region Attributs
 
-        private const string UrlBase = $"ws://localhost";
+        private const string UrlBase = "ws://localhost";
 
         private static string versionWebsocketDistant = default!;
 
@@ -182,7 +182,7 @@ namespace Partage.Helpers
 
                         if (!estMd5)
                         {
-                            donneesAuFormatOctet.Add(donneesBytesRecues!);
+                            donneesAuFormatOctet.Add(donneesBytesRecues);
                         }
                     }
                     finally

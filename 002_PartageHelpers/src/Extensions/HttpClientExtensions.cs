@@ -355,7 +355,7 @@ namespace Partage.Helpers.Extensions
                 jsonSerializerOptions
             );
 
-            return retour == null ? (default) : retour.Payload;
+            return retour == null ? default : retour.Payload;
         }
     }
 }
