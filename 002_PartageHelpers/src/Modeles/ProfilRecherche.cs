@@ -65,14 +65,14 @@ public class ProfilRecherche
         {
             var typeIRecherche = typeof(IRecherche);
 
-            var types = AppDomain
+            var recherches = AppDomain
                 .CurrentDomain.GetAssemblies()
                 .SelectMany(s => s.GetTypes())
                 .Where(p => p != typeIRecherche && !p.IsAbstract && typeIRecherche.IsAssignableFrom(p))
                 .Select(t => (IRecherche)Activator.CreateInstance(t)!)
                 .Where(t => t.IdPlugin == idPlugin);
 
-            return types.SingleOrDefault();
+            return recherches.SingleOrDefault();
         }
         catch (Exception)
         {
