@@ -254,14 +254,13 @@ namespace Partage.Composants
         /// <param name="dossier">Nouvelle version du dossier</param>
         public void ActualiserDossierAffiche(int index, TItem dossier)
         {
-            var itemActualise = dossier;
-            Dossiers[index] = itemActualise;
+            Dossiers[index] = dossier;
 
             // Actualise le dossier sur la page affichée
             var d = ListeBase.ListeDossiers.Liste.DossiersAffiches.FirstOrDefault(d => d.Identifiant == dossier.Identifiant);
             var index2 = ListeBase.ListeDossiers.Liste.DossiersAffiches.IndexOf(d);
             if (index2 >= 0)
-                ListeBase.ListeDossiers.Liste.DossiersAffiches[index2] = itemActualise;
+                ListeBase.ListeDossiers.Liste.DossiersAffiches[index2] = dossier;
 
             ListeBase.Actualiser(actualiserDossiersVisibles: true, false);
         }
