@@ -257,10 +257,10 @@ namespace Partage.Composants
             Dossiers[index] = dossier;
 
             // Actualise le dossier sur la page affichée
-            var d = ListeBase.ListeDossiers.Liste.DossiersAffiches.FirstOrDefault(d => d.Identifiant == dossier.Identifiant);
-            var index2 = ListeBase.ListeDossiers.Liste.DossiersAffiches.IndexOf(d);
-            if (index2 >= 0)
-                ListeBase.ListeDossiers.Liste.DossiersAffiches[index2] = dossier;
+            var dossierAffiche = ListeBase.ListeDossiers.Liste.DossiersAffiches.FirstOrDefault(d => d.Identifiant == dossier.Identifiant);
+            var indexAffiche = ListeBase.ListeDossiers.Liste.DossiersAffiches.IndexOf(dossierAffiche);
+            if (indexAffiche >= 0)
+                ListeBase.ListeDossiers.Liste.DossiersAffiches[indexAffiche] = dossier;
 
             ListeBase.Actualiser(actualiserDossiersVisibles: true, false);
         }
@@ -271,8 +271,8 @@ namespace Partage.Composants
         /// <param name="dossierCourant">Nouvelle version du dossier à actualiser</param>
         public void ActualiserDossiersAffiches(TItem dossierCourant)
         {
-            var tache = Dossiers.FirstOrDefault(d => d.Identifiant == dossierCourant.Identifiant);
-            int index = Dossiers.IndexOf(tache);
+            var dossier = Dossiers.FirstOrDefault(d => d.Identifiant == dossierCourant.Identifiant);
+            int index = Dossiers.IndexOf(dossier);
             if (index >= 0)
                 ActualiserDossierAffiche(index, dossierCourant);
         }
@@ -498,8 +498,8 @@ namespace Partage.Composants
                 // Redirection poru ceux qui utilisent des accounts
                 if (IdentifiantDossier > 0)
                 {
-                    var organisation = await HttpClient.GetStringAsync($"api/message/{IdentifiantDossier}");
-                    dynamic data = JsonConvert.DeserializeObject(organisation);
+                    var jsonMessage = await HttpClient.GetStringAsync($"api/message/{IdentifiantDossier}");
+                    dynamic data = JsonConvert.DeserializeObject(jsonMessage);
 
                     if (data != null)
                     {
@@ -508,10 +508,10 @@ namespace Partage.Composants
                         // nothing loaded, and the finally below lets it render.
                         if (data.identifiantDestinataire != AuthentificationState.Value.Authentification.Organisation.Identifiant)
                         {
-                            var codeOrganisation = await HttpClient.GetStringAsync(string.Format("api/organisation/{0}", data.identifiantDestinataire));
-                            dynamic codeorganisation = JsonConvert.DeserializeObject(codeOrganisation);
-                            var sucess = await AuthService.LoginAvecApiKey(AuthentificationState.Value.Authentification.ApiKey, string.Format("{0}", codeorganisation.identifiantSpecifique));
-                            if (sucess)
+                            var jsonOrganisation = await HttpClient.GetStringAsync(string.Format("api/organisation/{0}", data.identifiantDestinataire));
+                            dynamic organisation = JsonConvert.DeserializeObject(jsonOrganisation);
+                            var connecte = await AuthService.LoginAvecApiKey(AuthentificationState.Value.Authentification.ApiKey, string.Format("{0}", organisation.identifiantSpecifique));
+                            if (connecte)
                             {
                                 StateHasChanged();
                                 await OnInitializedAsync();
