@@ -388,15 +388,11 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
         var debutCleCache = $"{Page.IdModule}_{Page.Etat}-";
         // A key that was never stored reads back as 0, which is replaced by the default of 20
         // below.
-        var nombreElementPageEnregistre =
-            await SessionStorage.GetItemAsync<int>(debutCleCache + "Liste-NombreElementParPageListe");
-        nombreDossierPage = nombreElementPageEnregistre;
+        nombreDossierPage = await SessionStorage.GetItemAsync<int>(debutCleCache + "Liste-NombreElementParPageListe");
 
-        var triEnregistre = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionne");
-        tri = triEnregistre;
+        tri = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionne");
 
-        triEnregistre = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionneSens");
-        triSens = triEnregistre;
+        triSens = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionneSens");
 
         // A page size of 0 would make the page count divide by zero, hence the fallback.
         if (nombreDossierPage == 0)
