@@ -237,13 +237,13 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
         // An index equal to the row count gives the default item, which is still sent to
         // MessageClick.
-        var mail = value < DossiersAffiches.Count ? DossiersAffiches[value] : default;
+        var dossier = value < DossiersAffiches.Count ? DossiersAffiches[value] : default;
 
         StateHasChanged();
 
         if (MessageClick.HasDelegate)
         {
-            MessageClick.InvokeAsync(mail);
+            MessageClick.InvokeAsync(dossier);
         }
     }
 
@@ -437,7 +437,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
             return string.Format(PartageResources.DossiersSelectionnes, nombreDossierSelectionnes, nombreDossier);
         }
-        catch (Exception _)
+        catch (Exception)
         {
             return "";
         }
