@@ -192,9 +192,9 @@ namespace Partage.Composants.Tableau
                     }
                     else
                     {
-                        dynamic? p = localStorageColonnes.FirstOrDefault(c => (string?)c["field"] == (string?)colonne.field);
-                        colonne.width = p.width;
-                        colonne.visible = p.visible;
+                        dynamic? colonneEnregistree = localStorageColonnes.FirstOrDefault(c => (string?)c["field"] == (string?)colonne.field);
+                        colonne.width = colonneEnregistree.width;
+                        colonne.visible = colonneEnregistree.visible;
                     }
                 }
 
