@@ -297,8 +297,7 @@ namespace Partage.Composants.Tableau
             gridLoaded = true;
 
             if (!isInjectComposant && Ui.IsMdAndUp()) {
-                bool result = await JsRuntime!.InvokeAsync<bool>("injectComposantLibelleSelectionneDataGrid");
-                isInjectComposant = result;
+                isInjectComposant = await JsRuntime!.InvokeAsync<bool>("injectComposantLibelleSelectionneDataGrid");
             }
 
             if (isInjectComposant) {
