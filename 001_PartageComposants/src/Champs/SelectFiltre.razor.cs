@@ -35,7 +35,7 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
     /// </summary>
     private ProfilRecherche selection = null;
 
-    private List<ProfilRecherche> tempProfils = null;
+    private List<ProfilRecherche> derniersProfils = null;
 
     /// <summary>
     /// Le composant d'autocompletion
@@ -168,7 +168,7 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
             Page.Profils = await ClientProfil.ObtenirProfils(Page.IdModule, Page.Etat, false);
             // The selection made below, or by the caller after a reload, is the one for this list:
             // OnParametersSet leaves it as it is.
-            tempProfils = Page.Profils;
+            derniersProfils = Page.Profils;
             libelle = $"{PartageResources.RechercheAvancee} : ";
             if (idProfil > 0)
             {
@@ -294,9 +294,9 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
 
         // This is a reference comparison, so only a new list instance that ChargerProfils did not
         // load resets the selection; changes made inside the same list are not detected.
-        if (Page.Profils is not null && Page.Profils != tempProfils)
+        if (Page.Profils is not null && Page.Profils != derniersProfils)
         {
-            tempProfils = Page.Profils;
+            derniersProfils = Page.Profils;
             // The first profile with a positive identifier is preferred; otherwise the -1 entry is
             // used, or null if there is none.
             var profil = Page.Profils.FirstOrDefault(p => p.Identifiant > 0);
