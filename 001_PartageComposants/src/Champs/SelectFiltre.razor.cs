@@ -260,7 +260,7 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
             return $"{nom} filtre-personnalise";
         }
 
-        return $"{nom}";
+        return nom;
     }
 
     /// <summary>
@@ -349,7 +349,7 @@ public class SelectFiltre<TItem> : ComponentBase where TItem : IDossier
             contenu.AddComponentParameter(12, "Value", Selection);
             // This goes through the Selection setter so that the previous profile is recorded and
             // the callbacks run.
-            contenu.AddComponentParameter(13, "ValueChanged", EventCallback.Factory.Create<ProfilRecherche>(this, (Action<ProfilRecherche>)(valeur => Selection = valeur)));
+            contenu.AddComponentParameter(13, "ValueChanged", EventCallback.Factory.Create<ProfilRecherche>(this, valeur => Selection = valeur));
             contenu.AddAttribute(14, "ItemTemplate", (RenderFragment<ProfilRecherche>)(profil => element =>
             {
                 element.AddContent(15, profil.Libelle);

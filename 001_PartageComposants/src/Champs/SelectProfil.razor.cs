@@ -59,7 +59,7 @@ public class SelectProfil<TItem> : ComponentBase where TItem : IRecherche
     private void OnChangeValues(IEnumerable<ProfilRecherche> values)
     {
         // Only the first selected value is passed on; an empty sequence makes First throw.
-        ComposantRechercheAvancee.OnChangeProfil(values.First<ProfilRecherche>());
+        ComposantRechercheAvancee.OnChangeProfil(values.First());
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ public class SelectProfil<TItem> : ComponentBase where TItem : IRecherche
         // The selection lives in the cascading advanced-search component, so this list reflects
         // its state and writes back to it.
         builder.AddComponentParameter(6, "Value", ComposantRechercheAvancee.ProfilSelectionne);
-        builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<ProfilRecherche>(this, (Action<ProfilRecherche>)(valeur => ComposantRechercheAvancee.ProfilSelectionne = valeur)));
+        builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<ProfilRecherche>(this, valeur => ComposantRechercheAvancee.ProfilSelectionne = valeur));
         builder.AddAttribute(8, "ChildContent", (RenderFragment)(contenu =>
         {
             foreach (var item in Options)
