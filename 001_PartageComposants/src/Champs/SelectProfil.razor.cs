@@ -102,17 +102,17 @@ public class SelectProfil<TItem> : ComponentBase where TItem : IRecherche
     {
         // The match is made by identifier, because the profile passed in may be a separate
         // instance from the one in Options.
-        var op = Options.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
-        if (op is null) // Il se peut qu'il ne trouve pas le profil
+        var option = Options.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
+        if (option is null) // Il se peut qu'il ne trouve pas le profil
         {
             return;
         }
 
         // The shown item is updated in place and the cache is updated with the same object, so the
         // display and the cache stay consistent.
-        op.Libelle = profil.Libelle;
+        option.Libelle = profil.Libelle;
         
-        ProfilHelper.ActualiserCacheLibelle(op);
+        ProfilHelper.ActualiserCacheLibelle(option);
         // A re-render is needed because the change comes from outside, not from this component's
         // own events.
         StateHasChanged();
