@@ -196,12 +196,12 @@ public abstract class RechercheAvanceeBase<TItem> : ComponentBase
         // The profil starts with the dialog's Etat and IdModule. It is marked IsNouveau so that
         // Valider asks whether to keep later edits, and so that BoutonSauvegardeDisabled skips the
         // criteria comparison.
-        var newRecherche = new ProfilRecherche(name, Etat, IdModule);
-        newRecherche.IsNouveau = true;
+        var nouveauProfil = new ProfilRecherche(name, Etat, IdModule);
+        nouveauProfil.IsNouveau = true;
         // This is set before the save attempt, so the host is told to refresh even when the server
         // call fails.
         refreshProfils = true;
-        await CreerProfil(newRecherche);
+        await CreerProfil(nouveauProfil);
     }
 
     /// <summary>
