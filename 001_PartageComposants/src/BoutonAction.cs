@@ -183,9 +183,9 @@ public partial class BoutonAction<TItem> : ComponentBase where TItem : IDossier
             }
         }
 
-        var ret = await Executer();
+        var executee = await Executer();
         // Executer returning false (for example a refused confirmation) skips OnActionTermine.
-        if (!ret)
+        if (!executee)
             return;
 
         if (OnActionTermine.HasDelegate)
