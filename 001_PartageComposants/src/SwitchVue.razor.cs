@@ -27,12 +27,12 @@ namespace Partage.Composants
         /// </summary>
         private string BoutonTableauCssClass()
         {
-            var vue = "bouton-vue-tableau";
+            var classes = "bouton-vue-tableau";
 
             if (ModeTableau)
-                vue += " bouton-vue-active";
+                classes += " bouton-vue-active";
 
-            return vue;
+            return classes;
         }
 
         /// <summary>
@@ -40,12 +40,12 @@ namespace Partage.Composants
         /// </summary>
         private string BoutonListeCssClass()
         {
-            var vue = "bouton-vue-liste";
+            var classes = "bouton-vue-liste";
 
             if (!ModeTableau)
-                vue += " bouton-vue-active";
+                classes += " bouton-vue-active";
 
-            return vue;
+            return classes;
         }
 
         /// <summary>
