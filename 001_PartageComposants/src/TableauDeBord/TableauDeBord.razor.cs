@@ -65,7 +65,7 @@ public class TableauDeBord : ComponentBase, IAsyncDisposable
         // Swap-based drop: the dragged item takes the target zone, and the item already there
         // (matched by zone and a different name) moves to the dragged item's former zone, so each
         // zone keeps at most one block.
-        if (item != null && item is not null) item.Identifier = precedente;
+        if (item != null) item.Identifier = precedente;
 
 
         // The whole layout is saved as a name-to-zone map, e.g.
