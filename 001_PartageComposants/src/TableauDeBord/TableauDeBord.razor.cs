@@ -54,13 +54,13 @@ public class TableauDeBord : ComponentBase, IAsyncDisposable
 
     private static string DropZoneName(int x) => $"DropZone{x}";
 
-    private void ItemUpdated(MudItemDropInfo<DropItem> dropItem)
+    private void ItemUpdated(MudItemDropInfo<DropItem> dropInfo)
     {
         // Read the old zone before overwriting it; the swap below needs it.
-        var precedente = dropItem.Item.Identifier;
-        dropItem.Item.Identifier = dropItem.DropzoneIdentifier;
+        var precedente = dropInfo.Item.Identifier;
+        dropInfo.Item.Identifier = dropInfo.DropzoneIdentifier;
 
-        var item = dropItems.FirstOrDefault(i => i.Identifier == dropItem.DropzoneIdentifier && i.Name != dropItem.Item.Name);
+        var item = dropItems.FirstOrDefault(i => i.Identifier == dropInfo.DropzoneIdentifier && i.Name != dropInfo.Item.Name);
 
         // Swap-based drop: the dragged item takes the target zone, and the item already there
         // (matched by zone and a different name) moves to the dragged item's former zone, so each
@@ -200,15 +200,15 @@ public class TableauDeBord : ComponentBase, IAsyncDisposable
             dropItems.Add(new DropItem { Composant = composant, Name = $"Item{dropItems.Count + 1}", Identifier = DropZoneName(dropItems.Count + 1) });
         }
 
-        var options = AuthentificationState.Value.Authentification.Options.FirstOrDefault(o => o.Cle == NomOptionDisposition());
+        var optionDisposition = AuthentificationState.Value.Authentification.Options.FirstOrDefault(o => o.Cle == NomOptionDisposition());
 
-        if (options != null)
+        if (optionDisposition != null)
         {
-            var json = JsonConvert.DeserializeObject<Dictionary<string, string>>(options.Valeur);
+            var disposition = JsonConvert.DeserializeObject<Dictionary<string, string>>(optionDisposition.Valeur);
 
             // Saved entries whose name no longer matches a block are ignored; blocks missing from
             // the saved map keep their default zone.
-            foreach (var kvp in json!)
+            foreach (var kvp in disposition!)
             {
                 var dropItem = dropItems.FirstOrDefault(d => d.Name == kvp.Key);
 
