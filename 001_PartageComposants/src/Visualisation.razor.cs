@@ -70,9 +70,9 @@ public abstract partial class Visualisation<TItem> : ComponentBase where TItem :
     {
         // Looks the dossier up by IdentifiantDossier in Dossiers rather than using DossierCourant.
         // If none matches, default(TItem) is passed on.
-        TItem donneePerso = Dossiers.FirstOrDefault(d => d.Identifiant == IdentifiantDossier);
+        TItem dossier = Dossiers.FirstOrDefault(d => d.Identifiant == IdentifiantDossier);
 
-        return Page.AfficherMessage(donneePerso);
+        return Page.AfficherMessage(dossier);
     }
 
 
