@@ -169,13 +169,13 @@ namespace Partage.Composants
 
             // This changes the same options object the dialog already holds, then hands it back
             // through SetOptions so the dialog applies it.
-            var newOptions = MudDialog.Options;
+            var options = MudDialog.Options;
             // Chooses the width from the state before the toggle: not full screen goes to
             // ExtraLarge, full screen goes back to the saved width. With a Small dialog, clicks
             // alternate ExtraLarge, Small, ExtraLarge.
-            newOptions.MaxWidth = isPleinEcran ? originalWidth : MaxWidth.ExtraLarge;
+            options.MaxWidth = isPleinEcran ? originalWidth : MaxWidth.ExtraLarge;
 
-            MudDialog.SetOptions(newOptions);
+            MudDialog.SetOptions(options);
 
             isPleinEcran = !isPleinEcran;
 
