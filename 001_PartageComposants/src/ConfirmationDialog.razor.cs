@@ -144,9 +144,7 @@ namespace Partage.Composants
             if (!string.IsNullOrEmpty(libelleAnnulationBouton))
                 parameters.Add("ButtonTextCancel", libelleAnnulationBouton);
 
-			var res = dialogService.Show<ConfirmationDialog>(titre, parameters, options);
-
-			return await res.Result;
+			return await dialogService.Show<ConfirmationDialog>(titre, parameters, options).Result;
 		}
 
         #endregion methodes
