@@ -171,10 +171,10 @@ public partial class RechercheDateDynamique : ComponentBase
 	{
 		return configDate.Type switch
 		{
-			TypeDateDynamique.Jours => string.Format(PartageResources.HelperDateJours, configDate.Duree)!,
-			TypeDateDynamique.Semaines => string.Format(PartageResources.HelperDateSemaines, configDate.Duree)!,
-			TypeDateDynamique.SemainesCalendaire => string.Format(PartageResources.HelperDateSemaineCaldendaire, configDate.Duree)!,
-			TypeDateDynamique.Mois => string.Format(PartageResources.HelperDateMois, configDate.Duree)!,
+			TypeDateDynamique.Jours => string.Format(PartageResources.HelperDateJours, configDate.Duree),
+			TypeDateDynamique.Semaines => string.Format(PartageResources.HelperDateSemaines, configDate.Duree),
+			TypeDateDynamique.SemainesCalendaire => string.Format(PartageResources.HelperDateSemaineCaldendaire, configDate.Duree),
+			TypeDateDynamique.Mois => string.Format(PartageResources.HelperDateMois, configDate.Duree),
 			_ => string.Empty,
 		};
 	}
