@@ -72,7 +72,7 @@ public partial class MultipleConfirmationDialog : DialogBase
         builder.AddComponentParameter(22, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z\"/>");
         builder.AddComponentParameter(23, "Type", IconBouton.TypeBouton.Neutre);
         // Cancel yields a cancelled DialogResult with no data, separate from both choices.
-        builder.AddComponentParameter(24, "OnClick", EventCallback.Factory.Create(this, new Action(MudDialog.Cancel)));
+        builder.AddComponentParameter(24, "OnClick", EventCallback.Factory.Create(this, MudDialog.Cancel));
         builder.CloseComponent();
     }
 
