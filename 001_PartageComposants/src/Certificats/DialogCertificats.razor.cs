@@ -139,7 +139,7 @@ namespace Partage.Composants.Certificats
                 if (certif.Type == Certificat.TypeCertificat.Logiciel.ToString())
                     lDistant.Add(certif);
 
-                if (certif.Type == "Local")
+                if (certif.Type == TypeLocal)
                     lLocaux.Add(certif);
             }
 
