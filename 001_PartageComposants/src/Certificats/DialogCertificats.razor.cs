@@ -129,12 +129,12 @@ namespace Partage.Composants.Certificats
 
         private async Task Submit()
         {
-            var l = certificatsFusiones?.DefaultGrid?.SelectedRecords ?? new List<Certificat>();
+            var selection = certificatsFusiones?.DefaultGrid?.SelectedRecords ?? new List<Certificat>();
 
             var lLocaux = new List<Certificat>();
             var lDistant = new List<Certificat>();
 
-            foreach (var certif in l)
+            foreach (var certif in selection)
             {
                 if (certif.Type == Certificat.TypeCertificat.Logiciel.ToString())
                     lDistant.Add(certif);
@@ -170,11 +170,11 @@ namespace Partage.Composants.Certificats
                 {
                     // Affichage de la boite de dialogue du mot de passe et récupération du mot de passe 
                     var options = new DialogOptions { Position = DialogPosition.Center, BackdropClick = false };
-                    var dialog = await DialogService.Show<MotdePasseDialog>("Mot de passe", options).Result;
-                    if (dialog.Canceled)
+                    var resultat = await DialogService.Show<MotdePasseDialog>("Mot de passe", options).Result;
+                    if (resultat.Canceled)
                         return;
 
-                    cert.MotdePasse = dialog.Data as string;
+                    cert.MotdePasse = resultat.Data as string;
                 }
 
                 if (!await MotdePasseValide(cert))
