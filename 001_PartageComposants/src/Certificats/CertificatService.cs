@@ -35,8 +35,7 @@ namespace Partage.Composants.Certificats
             }
             var dialogueAvecContenu = DialogService.Show<DialogCertificats>(PartageResources.CertificatSelectionTitre, options);
             var resultat = await dialogueAvecContenu.Result;
-            // The same result task is awaited again, so this reads the same outcome as resultat.
-            if (!(await dialogueAvecContenu.Result).Canceled)
+            if (!resultat.Canceled)
             {
                 if (resultat.Data is Certificat monCertificat)
                     return monCertificat;
