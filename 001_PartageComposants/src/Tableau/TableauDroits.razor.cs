@@ -143,11 +143,11 @@ public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
                               HeaderTemplate = value => builder => builder.AddContent(1, ContenuHeaderTemplate(item)),
                               Template = value =>
                                          {
-                                             var n = value as Fonctionnalite;
+                                             var ligne = value as Fonctionnalite;
                                              // A feature lacking this right shows an unchecked box
                                              // bound to a throwaway Droit, so ticking it changes
                                              // nothing in the data.
-                                             var droit = n.Droits.FirstOrDefault(d => d.Libelle == item.Libelle) ?? new Droit();
+                                             var droit = ligne.Droits.FirstOrDefault(d => d.Libelle == item.Libelle) ?? new Droit();
 
                                              return builder => builder.AddContent(1, ContenuTemplate(droit));
                                          },
@@ -171,19 +171,19 @@ public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
         // The new value is the opposite of the first feature's value, not a per-row toggle: with
         // first true and second false, both become false.
         var valeur = Fonctionnalites.FirstOrDefault()?.Droits?.FirstOrDefault(d => d.Nom == droit.Nom)?.Valeur ?? true;
-        Fonctionnalites.ForEach(n =>
+        Fonctionnalites.ForEach(f =>
                                 {
-                                    var fonction = n.Droits.FirstOrDefault(d => d.Nom == droit.Nom);
-                                    if (fonction is not null)
+                                    var droitLigne = f.Droits.FirstOrDefault(d => d.Nom == droit.Nom);
+                                    if (droitLigne is not null)
                                     {
-                                        fonction.Valeur = !valeur;
+                                        droitLigne.Valeur = !valeur;
                                     }
                                 });
     }
 
     private async Task HandleCellSelecting(RowSelectEventArgs<Fonctionnalite> args)
     {
-        var fonctionnalite = Fonctionnalites.FirstOrDefault(n => n.Nom == args.Data.Nom);
+        var fonctionnalite = Fonctionnalites.FirstOrDefault(f => f.Nom == args.Data.Nom);
         // Same rule for a row: the first right's value decides, so [true, false, true] becomes all
         // false; no rights means nothing changes.
         var valeur = fonctionnalite?.Droits?.FirstOrDefault()?.Valeur ?? true;
