@@ -18,79 +18,79 @@ namespace Partage.Composants
     /// </summary>
     public class ApercuPdfMobile : global::Microsoft.AspNetCore.Components.ComponentBase
     {
-        protected override void BuildRenderTree(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<global::MudBlazor.MudItem>(0);
-            __builder.AddComponentParameter(1, "Style", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
+            builder.OpenComponent<global::MudBlazor.MudItem>(0);
+            builder.AddComponentParameter(1, "Style", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
                     ChargementMobile ? "height:100%" : "height:0"
             ));
-            __builder.AddAttribute(2, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
+            builder.AddAttribute(2, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((contenu) => {
                 if (ChargementMobile)
                 {
-                    __builder2.OpenComponent<global::Partage.Composants.Chargement>(3);
-                    __builder2.CloseComponent();
+                    contenu.OpenComponent<global::Partage.Composants.Chargement>(3);
+                    contenu.CloseComponent();
                 }
             }
             ));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(4, "\r\n\r\n");
+            builder.CloseComponent();
+            builder.AddMarkupContent(4, "\r\n\r\n");
             // The viewer stays in the tree with height 0 while loading rather than being added
             // afterwards; creating it only after loading would mean DocumentLoaded never fires and
             // the indicator never goes away.
-            __builder.OpenComponent<global::MudBlazor.MudItem>(5);
-            __builder.AddComponentParameter(6, "Style", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
+            builder.OpenComponent<global::MudBlazor.MudItem>(5);
+            builder.AddComponentParameter(6, "Style", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
                      ChargementMobile ? "height:0" : "height:100%"
             ));
-            __builder.AddAttribute(7, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                __builder2.OpenComponent<global::Syncfusion.Blazor.PdfViewer.SfPdfViewer>(8);
-                __builder2.AddComponentParameter(9, "CssClass", "viewer-mobile");
-                __builder2.AddComponentParameter(10, "ToolbarSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.PdfViewer.PdfViewerToolbarSettings>(ToolbarSettingsMobile));
-                __builder2.AddComponentParameter(11, "EnableBookmarkPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
+            builder.AddAttribute(7, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((contenu) => {
+                contenu.OpenComponent<global::Syncfusion.Blazor.PdfViewer.SfPdfViewer>(8);
+                contenu.AddComponentParameter(9, "CssClass", "viewer-mobile");
+                contenu.AddComponentParameter(10, "ToolbarSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.PdfViewer.PdfViewerToolbarSettings>(ToolbarSettingsMobile));
+                contenu.AddComponentParameter(11, "EnableBookmarkPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
                                      false
                 ));
-                __builder2.AddComponentParameter(12, "EnableThumbnailPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
+                contenu.AddComponentParameter(12, "EnableThumbnailPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
                                      false
                 ));
-                __builder2.AddComponentParameter(13, "EnableCommentPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
+                contenu.AddComponentParameter(13, "EnableCommentPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
                                    false
                 ));
-                __builder2.AddComponentParameter(14, "EnableNavigationToolbar", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
+                contenu.AddComponentParameter(14, "EnableNavigationToolbar", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
                                       false
                 ));
-                __builder2.AddComponentParameter(15, "EnableDesktopMode", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
+                contenu.AddComponentParameter(15, "EnableDesktopMode", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
                                   true
                 ));
-                __builder2.AddComponentParameter(16, "Height", "78%");
+                contenu.AddComponentParameter(16, "Height", "78%");
                 // The number is sent as the document path; the service at ServiceUrl resolves it.
                 // A default of 0 is sent as "0" when no parameter is given.
-                __builder2.AddComponentParameter(17, "DocumentPath", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
+                contenu.AddComponentParameter(17, "DocumentPath", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
                                      IdentifiantPdf.ToString()
                 ));
-                __builder2.AddComponentParameter(18, "Width", "100%");
-                __builder2.AddComponentParameter(19, "ServiceUrl", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
+                contenu.AddComponentParameter(18, "Width", "100%");
+                contenu.AddComponentParameter(19, "ServiceUrl", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
                                ServiceUrl
                 ));
-                __builder2.AddComponentParameter(20, "InteractionMode", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.PdfViewer.InteractionMode>(
+                contenu.AddComponentParameter(20, "InteractionMode", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.PdfViewer.InteractionMode>(
                                  global::Syncfusion.Blazor.PdfViewer.InteractionMode.Pan
                 ));
-                __builder2.AddAttribute(21, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
-                    __builder3.OpenComponent<global::Syncfusion.Blazor.PdfViewer.PdfViewerEvents>(22);
-                    __builder3.AddComponentParameter(23, "DocumentLoaded", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>>(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>(this, 
+                contenu.AddAttribute(21, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((evenements) => {
+                    evenements.OpenComponent<global::Syncfusion.Blazor.PdfViewer.PdfViewerEvents>(22);
+                    evenements.AddComponentParameter(23, "DocumentLoaded", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>>(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>(this, 
                                                                                                               OnDocumentMobileLoaded
                     )));
-                    __builder3.CloseComponent();
+                    evenements.CloseComponent();
                 }
                 ));
                 // Captured during rendering, so it is null until the first render completes; the
                 // load handler relies on it being set by then.
-                __builder2.AddComponentReferenceCapture(24, (__value) => {
-                            pdfViewer = (global::Syncfusion.Blazor.PdfViewer.SfPdfViewer)__value;
+                contenu.AddComponentReferenceCapture(24, (composant) => {
+                            pdfViewer = (global::Syncfusion.Blazor.PdfViewer.SfPdfViewer)composant;
                 }
                 );
-                __builder2.CloseComponent();
+                contenu.CloseComponent();
             }
             ));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
     [Parameter]
