@@ -21,9 +21,7 @@ namespace Partage.Composants
         protected override void BuildRenderTree(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
             builder.OpenComponent<global::MudBlazor.MudItem>(0);
-            builder.AddComponentParameter(1, "Style", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
-                    ChargementMobile ? "height:100%" : "height:0"
-            ));
+            builder.AddComponentParameter(1, "Style", ChargementMobile ? "height:100%" : "height:0");
             builder.AddAttribute(2, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((contenu) => {
                 if (ChargementMobile)
                 {
@@ -38,46 +36,28 @@ namespace Partage.Composants
             // afterwards; creating it only after loading would mean DocumentLoaded never fires and
             // the indicator never goes away.
             builder.OpenComponent<global::MudBlazor.MudItem>(5);
-            builder.AddComponentParameter(6, "Style", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
-                     ChargementMobile ? "height:0" : "height:100%"
-            ));
+            builder.AddComponentParameter(6, "Style", ChargementMobile ? "height:0" : "height:100%");
             builder.AddAttribute(7, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((contenu) => {
                 contenu.OpenComponent<global::Syncfusion.Blazor.PdfViewer.SfPdfViewer>(8);
                 contenu.AddComponentParameter(9, "CssClass", "viewer-mobile");
-                contenu.AddComponentParameter(10, "ToolbarSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.PdfViewer.PdfViewerToolbarSettings>(ToolbarSettingsMobile));
-                contenu.AddComponentParameter(11, "EnableBookmarkPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
-                                     false
-                ));
-                contenu.AddComponentParameter(12, "EnableThumbnailPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
-                                     false
-                ));
-                contenu.AddComponentParameter(13, "EnableCommentPanel", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
-                                   false
-                ));
-                contenu.AddComponentParameter(14, "EnableNavigationToolbar", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
-                                      false
-                ));
-                contenu.AddComponentParameter(15, "EnableDesktopMode", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Boolean>(
-                                  true
-                ));
+                contenu.AddComponentParameter(10, "ToolbarSettings", ToolbarSettingsMobile);
+                contenu.AddComponentParameter(11, "EnableBookmarkPanel", false);
+                contenu.AddComponentParameter(12, "EnableThumbnailPanel", false);
+                contenu.AddComponentParameter(13, "EnableCommentPanel", false);
+                contenu.AddComponentParameter(14, "EnableNavigationToolbar", false);
+                contenu.AddComponentParameter(15, "EnableDesktopMode", true);
                 contenu.AddComponentParameter(16, "Height", "78%");
                 // The number is sent as the document path; the service at ServiceUrl resolves it.
                 // A default of 0 is sent as "0" when no parameter is given.
-                contenu.AddComponentParameter(17, "DocumentPath", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
-                                     IdentifiantPdf.ToString()
-                ));
+                contenu.AddComponentParameter(17, "DocumentPath", IdentifiantPdf.ToString());
                 contenu.AddComponentParameter(18, "Width", "100%");
-                contenu.AddComponentParameter(19, "ServiceUrl", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(
-                               ServiceUrl
-                ));
-                contenu.AddComponentParameter(20, "InteractionMode", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.PdfViewer.InteractionMode>(
-                                 global::Syncfusion.Blazor.PdfViewer.InteractionMode.Pan
-                ));
+                contenu.AddComponentParameter(19, "ServiceUrl", ServiceUrl);
+                contenu.AddComponentParameter(20, "InteractionMode", global::Syncfusion.Blazor.PdfViewer.InteractionMode.Pan);
                 contenu.AddAttribute(21, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((evenements) => {
                     evenements.OpenComponent<global::Syncfusion.Blazor.PdfViewer.PdfViewerEvents>(22);
-                    evenements.AddComponentParameter(23, "DocumentLoaded", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>>(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>(this, 
+                    evenements.AddComponentParameter(23, "DocumentLoaded", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Syncfusion.Blazor.PdfViewer.LoadEventArgs>(this, 
                                                                                                               OnDocumentMobileLoaded
-                    )));
+                    ));
                     evenements.CloseComponent();
                 }
                 ));
