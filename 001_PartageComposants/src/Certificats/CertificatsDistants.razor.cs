@@ -124,7 +124,7 @@ namespace Partage.Composants.Certificats
 
             chargement = true;
             string reponse = await HttpClient.GetStringAsync($"api/certificats/{idUtilisateur}");
-            this.Liste = JsonConvert.DeserializeObject<List<Certificat>>(reponse);
+            Liste = JsonConvert.DeserializeObject<List<Certificat>>(reponse);
             chargement = false;
         }
 
@@ -148,7 +148,7 @@ namespace Partage.Composants.Certificats
                     continue;
                 }
                 Certificat certificat = JsonConvert.DeserializeObject<Certificat>(data);
-                this.Liste.Add(certificat);
+                Liste.Add(certificat);
                 Snackbar.Add("Certificat ajouté avec succès", Severity.Success);
             }
 
@@ -161,7 +161,7 @@ namespace Partage.Composants.Certificats
             // The count is read again from the grid so that toggling and deselection give the
             // current total.
             selectedRows = DefaultGrid.SelectedRecords.Count;
-            await this.OnChange.InvokeAsync();
+            await OnChange.InvokeAsync();
         }
 
 
@@ -179,7 +179,7 @@ namespace Partage.Composants.Certificats
             // each one still runs its own search.
             await Task.Delay(500);
             text = text.ToLower();
-            await this.DefaultGrid.SearchAsync(text);
+            await DefaultGrid.SearchAsync(text);
         }
     }
 

@@ -70,8 +70,8 @@ public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
     /// <inheritdoc />
     protected override async Task OnInitializedAsync()
     {
-        this.isSmallerThanMd = Partage.Helpers.Ui.IsSmallerThanMd(await BrowserViewportService.GetCurrentBrowserWindowSizeAsync());
-        this.rowDirection = isSmallerThanMd ? RowDirection.Vertical : RowDirection.Horizontal;
+        isSmallerThanMd = Partage.Helpers.Ui.IsSmallerThanMd(await BrowserViewportService.GetCurrentBrowserWindowSizeAsync());
+        rowDirection = isSmallerThanMd ? RowDirection.Vertical : RowDirection.Horizontal;
         await base.OnInitializedAsync();
     }
 
@@ -98,7 +98,7 @@ public partial class TableauDroits : IBrowserViewportObserver, IAsyncDisposable
 
     private async Task OnActionComplete()
     {
-        this.Chargement = false;
+        Chargement = false;
         // The accessibility attributes are applied again after each grid action, since the grid
         // re-renders its table.
         await JsRuntime.InvokeVoidAsync("setAccessibilityTableau", idTableau, "Utilisateurs");
