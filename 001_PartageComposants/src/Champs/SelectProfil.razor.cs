@@ -59,7 +59,7 @@ public class SelectProfil<TItem> : ComponentBase where TItem : IRecherche
     private void OnChangeValues(IEnumerable<ProfilRecherche> values)
     {
         // Only the first selected value is passed on; an empty sequence makes First throw.
-        ComposantRechercheAvancee.OnChangeProfil(values.First<ProfilRecherche>());
+        ComposantRechercheAvancee.OnChangeProfil(values.First());
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ public class SelectProfil<TItem> : ComponentBase where TItem : IRecherche
         // The selection lives in the cascading advanced-search component, so this list reflects
         // its state and writes back to it.
         builder.AddComponentParameter(6, "Value", ComposantRechercheAvancee.ProfilSelectionne);
-        builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<ProfilRecherche>(this, (Action<ProfilRecherche>)(valeur => ComposantRechercheAvancee.ProfilSelectionne = valeur)));
+        builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<ProfilRecherche>(this, valeur => ComposantRechercheAvancee.ProfilSelectionne = valeur));
         builder.AddAttribute(8, "ChildContent", (RenderFragment)(contenu =>
         {
             foreach (var item in Options)
@@ -102,17 +102,17 @@ public class SelectProfil<TItem> : ComponentBase where TItem : IRecherche
     {
         // The match is made by identifier, because the profile passed in may be a separate
         // instance from the one in Options.
-        var op = Options.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
-        if (op is null) // Il se peut qu'il ne trouve pas le profil
+        var option = Options.FirstOrDefault(p => p.Identifiant == profil.Identifiant);
+        if (option is null) // Il se peut qu'il ne trouve pas le profil
         {
             return;
         }
 
         // The shown item is updated in place and the cache is updated with the same object, so the
         // display and the cache stay consistent.
-        op.Libelle = profil.Libelle;
+        option.Libelle = profil.Libelle;
         
-        ProfilHelper.ActualiserCacheLibelle(op);
+        ProfilHelper.ActualiserCacheLibelle(option);
         // A re-render is needed because the change comes from outside, not from this component's
         // own events.
         StateHasChanged();

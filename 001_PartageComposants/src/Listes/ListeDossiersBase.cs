@@ -237,13 +237,13 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
         // An index equal to the row count gives the default item, which is still sent to
         // MessageClick.
-        var mail = value < DossiersAffiches.Count ? DossiersAffiches[value] : default;
+        var dossier = value < DossiersAffiches.Count ? DossiersAffiches[value] : default;
 
         StateHasChanged();
 
         if (MessageClick.HasDelegate)
         {
-            MessageClick.InvokeAsync(mail);
+            MessageClick.InvokeAsync(dossier);
         }
     }
 
@@ -388,15 +388,11 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
         var debutCleCache = $"{Page.IdModule}_{Page.Etat}-";
         // A key that was never stored reads back as 0, which is replaced by the default of 20
         // below.
-        var nombreElementPageEnregistre =
-            await SessionStorage.GetItemAsync<int>(debutCleCache + "Liste-NombreElementParPageListe");
-        nombreDossierPage = nombreElementPageEnregistre;
+        nombreDossierPage = await SessionStorage.GetItemAsync<int>(debutCleCache + "Liste-NombreElementParPageListe");
 
-        var triEnregistre = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionne");
-        tri = triEnregistre;
+        tri = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionne");
 
-        triEnregistre = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionneSens");
-        triSens = triEnregistre;
+        triSens = await SessionStorage.GetItemAsync<string>(debutCleCache + "Liste-TriSelectionneSens");
 
         // A page size of 0 would make the page count divide by zero, hence the fallback.
         if (nombreDossierPage == 0)
@@ -441,7 +437,7 @@ public partial class ListeDossiersBase<TItem> : ComponentBase where TItem : IDos
 
             return string.Format(PartageResources.DossiersSelectionnes, nombreDossierSelectionnes, nombreDossier);
         }
-        catch (Exception _)
+        catch (Exception)
         {
             return "";
         }

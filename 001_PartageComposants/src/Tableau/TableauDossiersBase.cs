@@ -192,9 +192,9 @@ namespace Partage.Composants.Tableau
                     }
                     else
                     {
-                        dynamic? p = localStorageColonnes.FirstOrDefault(c => (string?)c["field"] == (string?)colonne.field);
-                        colonne.width = p.width;
-                        colonne.visible = p.visible;
+                        dynamic? colonneEnregistree = localStorageColonnes.FirstOrDefault(c => (string?)c["field"] == (string?)colonne.field);
+                        colonne.width = colonneEnregistree.width;
+                        colonne.visible = colonneEnregistree.visible;
                     }
                 }
 
@@ -297,8 +297,7 @@ namespace Partage.Composants.Tableau
             gridLoaded = true;
 
             if (!isInjectComposant && Ui.IsMdAndUp()) {
-                bool result = await JsRuntime!.InvokeAsync<bool>("injectComposantLibelleSelectionneDataGrid");
-                isInjectComposant = result;
+                isInjectComposant = await JsRuntime!.InvokeAsync<bool>("injectComposantLibelleSelectionneDataGrid");
             }
 
             if (isInjectComposant) {
