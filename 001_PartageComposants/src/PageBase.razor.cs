@@ -8,13 +8,13 @@ namespace Partage.Composants
     ///<inheritdoc cref="Microsoft.AspNetCore.Components.ComponentBase" />
     public partial class PageBase<TItem>
     {
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<Animate>(0);
-            __builder.AddComponentParameter(1, "Animation", BlazorAnimate.Animations.FadeIn);
-            __builder.AddComponentParameter(2, "Duration", TimeSpan.FromSeconds(1.2));
-            __builder.AddComponentParameter(3, "class", "dossier-base");
-            __builder.AddAttribute(4, "ChildContent", (RenderFragment)delegate (RenderTreeBuilder conteneur)
+            builder.OpenComponent<Animate>(0);
+            builder.AddComponentParameter(1, "Animation", BlazorAnimate.Animations.FadeIn);
+            builder.AddComponentParameter(2, "Duration", TimeSpan.FromSeconds(1.2));
+            builder.AddComponentParameter(3, "class", "dossier-base");
+            builder.AddAttribute(4, "ChildContent", (RenderFragment)delegate (RenderTreeBuilder conteneur)
             {
                 conteneur.OpenComponent<MudBlazor.MudContainer>(5);
                 conteneur.AddComponentParameter(6, "MaxWidth", MudBlazor.MaxWidth.False);
@@ -72,7 +72,7 @@ namespace Partage.Composants
                 });
                 conteneur.CloseComponent();
             });
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
     }
